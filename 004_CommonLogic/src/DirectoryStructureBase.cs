@@ -53,12 +53,12 @@ namespace CommonLogic
             {
                 string strAppDomainPath = AppDomain.CurrentDomain.BaseDirectory;
                 // BaseDirectory normally ends with a separator, so this first cut only strips it,
-                // e.g. "C:\App\bin\" becomes "C:\App\bin". With no backslash at all, LastIndexOf
+                // e.g. "C:\App\bin\" becomes "C:\App\bin". With no separator at all, LastIndexOf
                 // gives -1 and Substring throws.
-                strAppDomainPath = strAppDomainPath.Substring(0, strAppDomainPath.LastIndexOf('\\')); //去掉末尾的分隔符
+                strAppDomainPath = strAppDomainPath.Substring(0, strAppDomainPath.LastIndexOf(Path.DirectorySeparatorChar)); //去掉末尾的分隔符
                 // The second cut drops the last folder, "C:\App\bin" to "C:\App". This assumes the
                 // executable sits one level below the install folder.
-                strAppDomainPath = strAppDomainPath.Substring(0, strAppDomainPath.LastIndexOf('\\')); //退出bin目录
+                strAppDomainPath = strAppDomainPath.Substring(0, strAppDomainPath.LastIndexOf(Path.DirectorySeparatorChar)); //退出bin目录
 
                 _installPath = strAppDomainPath;
 

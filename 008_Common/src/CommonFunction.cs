@@ -56,8 +56,9 @@ namespace Common
                 ProcessStartInfo ProcessInfo = new ProcessStartInfo();
                 ProcessInfo.FileName = FileName;
                 ProcessInfo.Arguments = Args;
-                // Relative paths in Args resolve against C:\, not against this program's folder.
-                ProcessInfo.WorkingDirectory = @"C:\";
+                // Relative paths in Args resolve against the system drive's root (C:\ on Windows, / on
+                // Linux), not against this program's folder.
+                ProcessInfo.WorkingDirectory = Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
                 ProcessInfo.UseShellExecute = false;
                 ProcessInfo.WindowStyle = Style;
                 ProcessInfo.CreateNoWindow = true;
@@ -105,7 +106,7 @@ namespace Common
             ProcessStartInfo ProcessInfo = new ProcessStartInfo();
             ProcessInfo.FileName = FileName;
             ProcessInfo.Arguments = Args;
-            ProcessInfo.WorkingDirectory = @"C:\";
+            ProcessInfo.WorkingDirectory = Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
             ProcessInfo.RedirectStandardOutput = true;
             ProcessInfo.UseShellExecute = false;
             ProcessInfo.WindowStyle = Style;

@@ -36,12 +36,14 @@ namespace Common
                     channelProperties["portName"] = name;
                     // Only the current user's account may connect to the server channel.
                     channelProperties["authorizedGroup"] = GetCurrentUserAccountName();
-                    _ipcChannel = new IpcServerChannel(channelProperties, null);
+                    try { _ipcChannel = new IpcServerChannel(channelProperties, null); }
+                    // Mono's named mutex is seen by its own process alone: there a port that another
+                    // process already serves tells that this is not the first instance.
+                    catch (Exception) when (Type.GetType("Mono.Runtime") != null) { IsFirstInstance = false; }
+                }
+                if (IsFirstInstance)
+                {
                     ChannelServices.RegisterChannel(_ipcChannel, false);
-
-                    // Register IpcObject type
-                    RemotingConfiguration.RegisterWellKnownServiceType(
-                        typeof(IpcObject), uri, WellKnownObjectMode.Singleton);
 
                     // Create and expose global IpcObject instance
 
@@ -78,7 +80,7 @@ namespace Common
         {
             using (WindowsIdentity identity = WindowsIdentity.GetCurrent())
             {
-                return identity.User.Translate(typeof(NTAccount)).ToString();
+                return identity.Name;
             }
         }
 

@@ -14,6 +14,63 @@ namespace IAUDIOX2Lib
 		TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
 	public interface _DiAudioX2
 	{
+		// Properties; colours are OLE colours.
+		[DispId(1)]
+		uint clrWavForm { get; set; }
+		[DispId(2)]
+		uint clrDivider { get; set; }
+		[DispId(3)]
+		uint clrHScrollBar { get; set; }
+		[DispId(4)]
+		uint clrScaleLine { get; set; }
+		[DispId(5)]
+		uint clrScale { get; set; }
+		[DispId(6)]
+		uint bkclrScale { get; set; }
+		[DispId(7)]
+		uint bkclrPanel { get; set; }
+		[DispId(8)]
+		uint bkclrDrawWav { get; set; }
+		[DispId(9)]
+		uint bkclrHScroll { get; set; }
+		[DispId(50)]
+		int Volume { get; set; }
+		[DispId(51)]
+		int RecVolume { get; set; }
+		[DispId(52)]
+		int nSamplesPerSec { get; set; }
+		[DispId(53)]
+		int RecSamplesPerSec { get; set; }
+		[DispId(55)]
+		float AudioLength { get; set; }
+		[DispId(58)]
+		int SampleWidth { get; set; }
+		[DispId(59)]
+		uint clrSelectWavForm { get; set; }
+		[DispId(60)]
+		int IsRepeatPlay { get; set; }
+		[DispId(61)]
+		int IsHideVScaleBar { get; set; }
+		[DispId(62)]
+		int IsHideHScaleBar { get; set; }
+		[DispId(63)]
+		float CurrentPosition { get; set; }
+		[DispId(67)]
+		float CurAudioEnergy { get; set; }
+		[DispId(68)]
+		int CurrentStatus { get; set; }
+		[DispId(69)]
+		int IsHideMouse { get; set; }
+		[DispId(82)]
+		uint clrSelectBkg { get; set; }
+		[DispId(85)]
+		int IsDrawWav { get; set; }
+		[DispId(86)]
+		int BitRate { get; set; }
+		[DispId(95)]
+		int CutoffLevel { get; set; }
+		[DispId(119)]
+		int IsShowTagBar { get; set; }
 		[DispId(0x0a)]
 		int OpenFile([MarshalAs(UnmanagedType.BStr)] string szWavFileName);
 		[DispId(0x0b)]

@@ -744,8 +744,8 @@ namespace IAUDIOX2Lib
 		// From IDisposable
 		public void Dispose()
         {
-            // Finalize is called directly so explicit disposal and collection share one cleanup
-            // path, and suppressing afterwards keeps it from running a second time.
+            // Finalize is a plain cleanup method here (C# cannot call a destructor), so only
+            // explicit disposal runs it; collection does not.
             Finalize();
             GC.SuppressFinalize(this);
         }

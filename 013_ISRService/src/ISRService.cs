@@ -76,13 +76,13 @@ namespace ISRService
 
         /// <summary>
         /// Recording is stopped before callers are notified. The flag is true only for the
-        /// Succussful state, and results are dropped when nothing subscribes.
+        /// ISR_RET_SUCCESS state, and results are dropped when nothing subscribes.
         /// </summary>
         private void ISREngine_ISRResult(ISRResultState ISRResultStatus, string[] ISRResult)
         {
             this.Speech.Stop();
             if (null != ISRReturn)
-                this.ISRReturn(ISRResultState.Succussful == ISRResultStatus, ISRResult);
+                this.ISRReturn(ISRResultState.ISR_RET_SUCCESS == ISRResultStatus, ISRResult);
         }
 
         public void Start(string RecordFile)

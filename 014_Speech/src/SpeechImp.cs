@@ -139,8 +139,8 @@ namespace Speech
 			string currentPath = AppDomain.CurrentDomain.BaseDirectory;
 			// Two trims take off the trailing separator and then the last folder, so the add-in
 			// path resolves against the parent of the base directory.
-			currentPath=currentPath.Substring(0, currentPath.LastIndexOf('\\'));
-			currentPath=currentPath.Substring(0, currentPath.LastIndexOf('\\'));
+			currentPath=currentPath.Substring(0, currentPath.LastIndexOf(Path.DirectorySeparatorChar));
+			currentPath=currentPath.Substring(0, currentPath.LastIndexOf(Path.DirectorySeparatorChar));
 			string path = System.IO.Path.Combine(currentPath, Constants.AUDIO_EDITOR_FILEPATH);
 			
 			if (File.Exists(path))

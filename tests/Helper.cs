@@ -55,7 +55,49 @@ namespace Tests
                 }
                 return 0;
             }
+            if (args.Length == 3 && args[0] == "kernel")
+                return KernelScenario(args[1], args[2]);
             return 2;
+        }
+
+        /// <summary>
+        /// KernelHandler as the shell uses it, from this exe's folder (it finds kernel\Kernel.exe and
+        /// user\speaker01 through Application.StartupPath): connect, record, evaluate; then, with the
+        /// kernel gone, a stop fails and the next recording starts the kernel again.
+        /// </summary>
+        private static int KernelScenario(string evalUrl, string pinyinUrl)
+        {
+            Directory.CreateDirectory(Path.Combine(BinDir, "user", "speaker01"));
+            var kernel = new allatro.Common.KernelHandler(IntPtr.Zero, evalUrl);
+            var evaluated = new ManualResetEvent(false);
+            kernel.OnKernelResponse += e =>
+            {
+                Console.WriteLine(e.ResponseName + " " + e.ResponseArgs[0]);
+                evaluated.Set();
+            };
+            kernel.Connect();
+            kernel.RecordEvaluate("1", "2", pinyinUrl, "opts");
+            string speaker = Path.Combine(BinDir, "user", "speaker01");
+            Console.WriteLine("py " + File.ReadAllText(Path.Combine(speaker, "py.txt")));
+            Console.WriteLine("wav " + new FileInfo(Path.Combine(speaker, "user.wav")).Length);
+            kernel.Evaluating("opts");
+            evaluated.WaitOne(10000);
+
+            kernel.Close();
+            try
+            {
+                kernel.StopRecord();
+                Console.WriteLine("stop sent");
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("stop failed " + ex.Message);
+            }
+            File.Delete(Path.Combine(speaker, "user.wav"));
+            kernel.RecordEvaluate("1", "1", pinyinUrl, "opts");
+            Console.WriteLine("wav again " + File.Exists(Path.Combine(speaker, "user.wav")));
+            kernel.Close();
+            return 0;
         }
     }
 }

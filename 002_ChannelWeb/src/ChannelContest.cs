@@ -18,7 +18,7 @@ namespace ChannelWeb
         #region Methods
         public override System.Windows.Forms.UserControl CreateDisplayControl()
         {
-            _displayControl = new global::ChannelWeb.Controls.WebBrowserControl();
+            _displayControl = new global::ViewerStandaloneApp.Controls.WebBrowserControl();
             _displayControl.Name = _channelName;
             _displayControl.Text = _displayName;
             return _displayControl;
@@ -28,7 +28,7 @@ namespace ChannelWeb
         {
             base.StartChannel();
 
-            _contestBrowserObj = (_displayControl as global::ChannelWeb.Controls.WebBrowserControl).wbsBrowser;
+            _contestBrowserObj = (_displayControl as global::ViewerStandaloneApp.Controls.WebBrowserControl).wbsBrowser;
 
             this._contestPageUri = _director.ConfigMan.GetStringByKey("contestPage", "host");
             this._contestBrowserObj.Navigate(this._contestPageUri);

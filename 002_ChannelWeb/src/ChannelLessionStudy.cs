@@ -1,6 +1,6 @@
 namespace ChannelWeb
 {
-    using ChannelWeb.Controls;
+    using global::ChannelWeb.Controls;
     using allatro.Common;
     using g2.Definitions;
     using log4net;
@@ -371,7 +371,7 @@ namespace ChannelWeb
             model.Score = score;
             model.HistoryId = historyId;
             model.UserName = Constants.UserName;
-            string[] strArray = JavaScriptConvert.DeserializeObject<string[]>(pathJson);
+            string[] strArray = JsonConvert.DeserializeObject<string[]>(pathJson);
             foreach (string str in strArray)
             {
                 string path = str;

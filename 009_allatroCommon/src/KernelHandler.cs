@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
-using allatro.Definitions;
+using g2.Definitions;
 using Newtonsoft.Json;
 
 namespace allatro.Common
@@ -73,9 +73,9 @@ namespace allatro.Common
             //保存请求地址
             _evalUrl = evalUrl;
             //初始化句柄
-            ProxyNS.NamePipeClient._mainHandle = handle;
+            NamePipeClient._mainHandle = handle;
             //初始化消息Id
-            ProxyNS.NamePipeClient._msgId = 1025;
+            NamePipeClient._msgId = 1025;
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace allatro.Common
         /// </summary>
         public void Connect()
         {
-            ProxyNS.NamePipeClient.Connect(true);
+            NamePipeClient.Connect(true);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace allatro.Common
             string usermodelPath = "";
             // Int32.Parse throws for non-numeric identity or soundLen, so the kernel is never
             // called with them.
-            ProxyNS.NamePipeClient.RecordBegin(true, Int32.Parse(identity), TRecordPurpose.Tp_4Eval, wavPath,
+            NamePipeClient.RecordBegin(true, Int32.Parse(identity), TRecordPurpose.Tp_4Eval, wavPath,
                 Int32.Parse(soundLen),
                 pyFilePath, parms, dynamicPath, TUserModelUsedFlag.Umuf_NotUse, usermodelPath);
         }
@@ -145,7 +145,7 @@ namespace allatro.Common
         /// </summary>
         public void StopRecord()
         {
-            ProxyNS.NamePipeClient.RecordStop();
+            NamePipeClient.RecordStop();
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace allatro.Common
                 eval2MsgHashTable["message"] = ex.Message;
                 // On failure, subscribers still get a JSON string, with result "false" and the
                 // exception message.
-                e.Result = JavaScriptConvert.SerializeObject(eval2MsgHashTable);
+                e.Result = JsonConvert.SerializeObject(eval2MsgHashTable);
             }
 
         }
@@ -285,7 +285,7 @@ namespace allatro.Common
         /// </summary>
         public void Close()
         {
-            ProxyNS.NamePipeClient.Close();
+            NamePipeClient.Close();
         }
 
         /// <summary>

@@ -351,7 +351,7 @@ namespace allatro.Common
         #endregion
         private static string ToJSON(System.Object obj)
         {
-            return JsonSerializer.ToJSON(obj);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(obj);
         }
       
     }

@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Xml;
 using System.IO;
 
-using allatro.Definitions;
+using g2.Definitions;
 using allatro.Common;
 
 using ChannelWeb;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using log4net;
 
-using allatro.Definitions;
+using g2.Definitions;
 using allatro.Common;
 
 namespace allatro.Director
@@ -34,7 +34,7 @@ namespace allatro.Director
 
             //At this moment, LogMgr instance must be created, otherwice, other object will meat null error when invoke the LogMgr method.
             _configMan = new ConfigMan();
-            _logMgr = LogMgr.GetInstance();
+            _logMgr = allatro.Common.LogMgr.GetInstance();
             _userDataHandle = new UserDataHandle(this);
             _channelLoader = new ChannelLoadder();
             _kernelMgr = new KernelHandler();

@@ -28,7 +28,7 @@ namespace ViewerStandaloneApp.Controls
         /// </summary>
         private void InitializeComponent()
         {
-            this.empBrowser = new ViewerStandaloneApp.Controls.EmbedPanel();
+            this.empBrowser = new global::ViewerStandaloneApp.Controls.EmbedPanel();
             this.SuspendLayout();
             // 
             // empBrowser

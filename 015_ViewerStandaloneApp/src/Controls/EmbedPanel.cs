@@ -185,10 +185,12 @@ SetLastError = true, ExactSpelling = true)]
                 }
 
                 currentProcess = Process.Start(exeFile, args);
-                currentProcess.WaitForInputIdle();
+                // Mono never reports a started program idle, nor gives it a MainWindowHandle; there the
+                // window is not embedded (on Windows every GUI program reports idle).
+                bool inputIdle = currentProcess.WaitForInputIdle();
 
 
-                if (!embedSelf)
+                if (!embedSelf && inputIdle)
                 {
                     while (_appWinHandle == IntPtr.Zero)
                     {

@@ -1,15 +1,11 @@
 #!/usr/bin/env bash
 # Builds the solution (C# projects and the native stand-ins in stubs/) for net48, to run on mono.
 #   bash build.sh        build
-#   bash build.sh test   build, then run the tests under mono (through xvfb-run when there is no display)
+#   bash build.sh test   build, then run the tests under mono, on a display of their own (xvfb-run)
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build allatro.sln -nologo -v q
 if [ "${1:-}" = "test" ]; then
-  if [ -n "${DISPLAY:-}" ]; then
-    dotnet test allatro.sln --no-build -nologo
-  else
-    xvfb-run -a dotnet test allatro.sln --no-build -nologo
-  fi
+  xvfb-run -a dotnet test allatro.sln --no-build -nologo
 fi

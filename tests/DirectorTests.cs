@@ -11,12 +11,32 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Test helper: a shell window offering one command by name.</summary>
+    /// <summary>
+    /// Test helper: a shell window offering the shell commands by name and noting each call;
+    /// ShowDownload lays out the downloaded book as the real shell's unzip does.
+    /// </summary>
     public class TestShell : Form
     {
+        public readonly List<string> Calls = new List<string>();
+
         public TestShell() { Name = "TestShell"; }
 
+        public string ThemeName { get { return ThemeEngine.DefaultTheme; } }
+
         public string Echo(string text) { return "echo " + text; }
+
+        public void SelectChannel(string channelName) { Calls.Add("SelectChannel " + channelName); }
+
+        public void UserInteract(string type) { Calls.Add("UserInteract " + type); }
+
+        public void ShowDownload(string url, string saveFile, string saveFolder)
+        {
+            Calls.Add("ShowDownload " + url + " " + saveFile + " " + saveFolder);
+            string id = Path.GetFileNameWithoutExtension(url);
+            string book = Path.Combine(saveFolder.Replace('\\', '/'), id, id + "book");
+            Directory.CreateDirectory(book);
+            File.WriteAllText(Path.Combine(book, "book.xml"), "<Book/>");
+        }
     }
 
     [Collection("Server")]

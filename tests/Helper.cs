@@ -57,7 +57,47 @@ namespace Tests
             }
             if (args.Length == 3 && args[0] == "kernel")
                 return KernelScenario(args[1], args[2]);
+            if (args.Length == 2 && args[0] == "pointread")
+                return PointReadScenario(args[1]);
             return 2;
+        }
+
+        /// <summary>
+        /// ViewerPointRead started for unit U1001 (book B1001) from this exe's folder, where it looks
+        /// for PointRead\bin\resource\books: with the book there ("found"), or missing and the
+        /// download prompt answered "ok" or "cancel". Prints the shell's calls, the reader's
+        /// arguments and whether the viewer's control is still there.
+        /// </summary>
+        private static int PointReadScenario(string mode)
+        {
+            Environment.CurrentDirectory = BinDir;
+            string books = Path.Combine(BinDir, "PointRead", "bin", "resource", "books", "英语");
+            if (Directory.Exists(books)) Directory.Delete(books, true);
+            string argsFile = Path.Combine(BinDir, "PointRead", "bin", "PointRead.exe.args");
+            File.Delete(argsFile);
+            if (mode == "found")
+            {
+                Directory.CreateDirectory(Path.Combine(books, "B1001", "B1001book"));
+                File.WriteAllText(Path.Combine(books, "B1001", "B1001book", "book.xml"), "<Book/>");
+            }
+            else
+            {
+                Dialogs.Answer(mode == "ok" ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel);
+            }
+
+            var shell = new TestShell();
+            var director = new allatro.Director.Director(shell);
+            g2.Definitions.Constants.CurrentUnitId = "U1001";
+            var viewer = director.Viewers["ViewerPointRead"];
+            shell.Controls.Add(viewer.CreateDisplayControl());
+            shell.Show();
+            viewer.StartViewer();
+            for (int i = 0; i < 50 && !File.Exists(argsFile) && mode != "cancel"; i++) Thread.Sleep(100);
+            foreach (string call in shell.Calls) Console.WriteLine(call);
+            Console.WriteLine("args " + (File.Exists(argsFile) ? string.Join(" ", File.ReadAllLines(argsFile)) : "none"));
+            Console.WriteLine("control " + (viewer.DisplayControl != null));
+            viewer.UnloadViewer();
+            return 0;
         }
 
         /// <summary>

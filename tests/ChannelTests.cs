@@ -191,7 +191,6 @@ namespace Tests
             Assert.Equal(memoryControl.empBrowser.Handle.ToString(), memoryLine.Last());
             word.UnloadViewer();
             memory.UnloadViewer();
-            Assert.True(Process.GetProcessesByName("WordStudy").Length == 0);
         }
 
         [Fact]

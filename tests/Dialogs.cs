@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Tests
 {
-    /// <summary>Test helper: answers the next modal message box as a user would.</summary>
+    /// <summary>Test helper: answers the next modal message box (or the shell's MsgBox) as a user would.</summary>
     public static class Dialogs
     {
         public static void Answer(DialogResult result)
@@ -13,7 +13,7 @@ namespace Tests
             {
                 foreach (Form form in new ArrayList(Application.OpenForms))
                 {
-                    if (form.GetType().Name == "MessageBoxForm")
+                    if (form.GetType().Name == "MessageBoxForm" || form.GetType().Name == "MsgBox")
                     {
                         timer.Stop();
                         form.DialogResult = result;

@@ -30,6 +30,7 @@ namespace Tests
             _server.BeginOutputReadLine();
             for (int i = 0; i < 100; i++)
             {
+                if (_server.HasExited) break;
                 try
                 {
                     using (new TcpClient("127.0.0.1", Port)) return;

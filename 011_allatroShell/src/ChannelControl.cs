@@ -460,13 +460,4 @@ namespace allatro.Shell
         public event ChannelClickEventHandler ChannelClick;
     }
 
-    public class ChannelSelectChangedEventArgs : EventArgs
-    {
-        public string ChannelName;
-    }
-
-    public class ChannelClickEventArgs : EventArgs
-    {
-        public string ChannelName;
-    }
 }

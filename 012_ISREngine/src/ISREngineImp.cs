@@ -262,13 +262,12 @@ namespace ISREngine
                             ArrayRecordDataLength = ArrayRecordDataSource.Length;
                             this.RecordDataList.RemoveAt(0);
                         }
-                        else
-                        {
-                            // Sleeping while holding the lock blocks InputAudioData for up to 50
-                            // ms on each empty poll.
-                            Thread.Sleep(50);
-                            continue;
-                        }
+                    }
+                    // The empty poll sleeps outside the lock, so InputAudioData is never held up.
+                    if (ArrayRecordDataSource == null)
+                    {
+                        Thread.Sleep(50);
+                        continue;
                     }
 
                     // The first chunk is always flagged FIRST, later ones CONTINUE, and LAST only

@@ -154,8 +154,14 @@ void *CreateMutexW(int attributes, int initialOwner, const uint16_t *name)
         n += (size_t)snprintf(path + n, sizeof path - n, (*name < 128 && *name != '/') ? "%c" : "%04x", *name);
     fd = open(path, O_RDWR | O_CREAT | O_CLOEXEC, 0666);
     if (fd < 0) { last_error = ERROR_FILE_NOT_FOUND; return NULL; }
-    /* The lock lives as long as this process keeps the descriptor. */
-    last_error = flock(fd, LOCK_EX | LOCK_NB) == 0 ? 0 : ERROR_ALREADY_EXISTS;
+    /* The lock lives as long as this process keeps the descriptor. A process that is ending still
+       holds it for a moment (Mono's shutdown is slower than Windows'), so a taken lock is tried
+       again for up to 2 s before it counts as another instance's. */
+    for (int tries = 0; ; tries++) {
+        if (flock(fd, LOCK_EX | LOCK_NB) == 0) { last_error = 0; break; }
+        if (tries == 40) { last_error = ERROR_ALREADY_EXISTS; break; }
+        usleep(50000);
+    }
     return (void *)(intptr_t)fd;
 }
 

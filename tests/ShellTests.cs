@@ -1,0 +1,159 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using allatro.Shell;
+using g2.Definitions;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Server")]
+    public class IndexFormTests
+    {
+        private readonly ServerFixture server;
+
+        public IndexFormTests(ServerFixture server)
+        {
+            this.server = server;
+            Constants.UserName = null;
+        }
+
+        private static Control Shown(Form form, string channel)
+        {
+            Control[] found = form.Controls.Find("ChannelContent", true)[0].Controls.Find(channel, false);
+            return found.Length == 1 && found[0].Visible ? found[0] : null;
+        }
+
+        [Fact]
+        public void MainWindowShowsTheFirstChannelSwitchesChannelsAndAsksBeforeClosing()
+        {
+            var form = new IndexForm();
+            form.Show();
+            Assert.NotNull(Shown(form, "ChannelHome"));
+            var tabs = (TabControl)form.Controls.Find("tabControlNavigations", true)[0];
+            Assert.Equal(new[] { "首页", "互动课程", "名师讲解" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+            Assert.Single(form.Controls.Find("pnlLibrary", true));
+
+            tabs.SelectedIndex = 1;
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tabs, new object[] { EventArgs.Empty });
+            Assert.NotNull(Shown(form, "ChannelLessionStudy"));
+            Assert.Null(Shown(form, "ChannelHome"));
+            Assert.NotEmpty(Shown(form, "ChannelLessionStudy").Controls.Find("btnViewerListenTest", true));
+
+            var director = (IDirector)typeof(IndexForm).GetField("_director", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            director.InvokeCommand(new CommandModel { Target = form.Name, InvokeMethod = "SelectChannel", InvokeArgs = new object[] { "ChannelLibrary" } });
+            Assert.NotNull(Shown(form, "ChannelLibrary"));
+            Assert.Null(Shown(form, "ChannelLessionStudy"));
+
+            Dialogs.Answer(DialogResult.Cancel);
+            form.Close();
+            Assert.False(form.IsDisposed);
+            Dialogs.Answer(DialogResult.OK);
+            form.Close();
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
+        public void ShowDownloadFetchesTheZipAndUnzipsIt()
+        {
+            var zip = new MemoryStream();
+            using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+            using (var writer = new StreamWriter(archive.CreateEntry("B2002/B2002book/book.xml").Open()))
+                writer.Write("<Book/>");
+            server.Serve("books/B2002.zip", zip.ToArray());
+            string dir = Helper.NewTempDir();
+
+            using (var form = new IndexForm())
+                form.ShowDownload(server.Url("books/B2002.zip"), Path.Combine(dir, "resdownload\\B2002.zip"), Path.Combine(dir, "books\\英语"));
+            Assert.Equal("<Book/>", File.ReadAllText(Path.Combine(dir, "books", "英语", "B2002", "B2002book", "book.xml")));
+            Assert.True(File.Exists(Path.Combine(dir, "resdownload", "B2002.zip")));
+        }
+    }
+
+    [Collection("Server")]
+    public class ShellProgramTests : IDisposable
+    {
+        private readonly ServerFixture server;
+        private readonly string updaterArgs = Path.Combine(Helper.BinDir, "upgrade", "bin", "auc.exe.args");
+
+        public ShellProgramTests(ServerFixture server)
+        {
+            this.server = server;
+            File.Delete(updaterArgs);
+        }
+
+        private Process StartShell()
+        {
+            return Process.Start(new ProcessStartInfo("mono", "allatro.Shell.exe") { WorkingDirectory = Helper.BinDir, UseShellExecute = false });
+        }
+
+        private void Upgrade(string answer)
+        {
+            string file = Path.Combine(server.Root, "upgrade.json");
+            if (answer == null) File.Delete(file);
+            else server.Serve("upgrade.json", Encoding.UTF8.GetBytes(answer));
+        }
+
+        public void Dispose()
+        {
+            // Mono names every managed process mono-sgen, so the shells are found by command line.
+            Process.Start("pkill", "-f allatro.Shell.exe").WaitForExit();
+            Thread.Sleep(500);
+        }
+
+        [Fact]
+        public void ASecondStartEndsAtOnceWhileTheFirstRuns()
+        {
+            Upgrade("{\"HasUpdate\":false}");
+            int windows = X.Find("allatro").Length;
+            Process first = StartShell();
+            Assert.True(X.WaitFor("allatro", windows + 1, 30000));
+            Process second = StartShell();
+            Assert.True(second.WaitForExit(15000));
+            Assert.False(first.HasExited);
+            Assert.Equal(windows + 1, X.Find("allatro").Length);
+        }
+
+        [Fact]
+        public void WithoutAnUpdateOrAnAnswerTheMainWindowOpens()
+        {
+            Upgrade(null);
+            int windows = X.Find("allatro").Length;
+            StartShell();
+            Assert.True(X.WaitFor("allatro", windows + 1, 30000));
+        }
+
+        [Fact]
+        public void AnAcceptedUpdateRunsTheUpdaterAndRestarts()
+        {
+            Upgrade("{\"HasUpdate\":true}");
+            int windows = X.Find("allatro").Length;
+            Process first = StartShell();
+            Assert.True(X.WaitFor("OK", 1, 30000));
+            Upgrade("{\"HasUpdate\":false}");
+            X.Click("OK");
+            Assert.True(first.WaitForExit(15000));
+            Assert.True(File.Exists(updaterArgs));
+            Assert.True(X.WaitFor("allatro", windows + 1, 30000));
+            Assert.True(Process.GetProcesses().Any(p => p.Id != first.Id && File.Exists("/proc/" + p.Id + "/cmdline")
+                && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("allatro.Shell.exe")));
+        }
+
+        [Fact]
+        public void ARefusedForcedUpdateEndsTheProgram()
+        {
+            Upgrade("{\"HasUpdate\":true,\"Enforce\":true}");
+            Process first = StartShell();
+            Assert.True(X.WaitFor("Cancel", 1, 30000));
+            X.Click("Cancel");
+            Assert.True(first.WaitForExit(15000));
+            Assert.False(File.Exists(updaterArgs));
+        }
+    }
+}

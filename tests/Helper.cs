@@ -73,7 +73,7 @@ namespace Tests
             Environment.CurrentDirectory = BinDir;
             string books = Path.Combine(BinDir, "PointRead", "bin", "resource", "books", "英语");
             if (Directory.Exists(books)) Directory.Delete(books, true);
-            string argsFile = Path.Combine(BinDir, "PointRead", "bin", "PointRead.exe.args");
+            string argsFile = Path.Combine(BinDir, "PointRead", "bin", "app", "PointRead.exe.args");
             File.Delete(argsFile);
             if (mode == "found")
             {

@@ -13,9 +13,7 @@ using QAlbum;
 using Common;
 using System.Threading;
 using PointRead;
-using PointRead.Common;
-using QAlbum.BookDef;
-using ClickRead.Common;
+using allatro.Common;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -49,7 +47,7 @@ namespace PointRead
         /// <summary>
         /// 资源根目录
         /// </summary>
-        public string ImageRootPath = Application.StartupPath + "\\..\\..\\Images\\";
+        public string ImageRootPath = Path.Combine(Application.StartupPath, "..", "..", "Images") + Path.DirectorySeparatorChar;
 
         private AudioPlayState _AudioState;
 
@@ -259,10 +257,10 @@ namespace PointRead
             {
                 // The last path segment, the folder name, becomes the subject key. For example, a
                 // folder ending in "\books\英语" gives "英语".
-                var paths = subject.Split(new[] { "\\" }, StringSplitOptions.None);
+                string subjectName = System.IO.Path.GetFileName(subject);
 
-                IList<BookResource> bookResource = GetSubjectBookResource(subject, paths[paths.Length - 1]);
-                _AllBookResource.Add(paths[paths.Length - 1], bookResource);
+                IList<BookResource> bookResource = GetSubjectBookResource(subject, subjectName);
+                _AllBookResource.Add(subjectName, bookResource);
 
             }
         }
@@ -273,11 +271,9 @@ namespace PointRead
             var dirs = Directory.GetDirectories(subjectDir);
             foreach (var dir in dirs)
             {
-                var path = dir.Split(new[] { "\\" }, StringSplitOptions.None);
-
                 BookResource res = new BookResource();
                 res.Subject = subjectName;
-                res.Grade = path[path.Length - 1];
+                res.Grade = System.IO.Path.GetFileName(dir);
 
                 //音频文件
                 string[] files = Directory.GetFiles(dir);
@@ -309,13 +305,12 @@ namespace PointRead
                         //图像文件
                         res.ImageFilePath = bookDefFile;
                     }
-
-                    // This runs once per file in the folder. The book kept is the one parsed after
-                    // the last file, using whatever BookDefFile was set by then.
-                    var book = BookUtil.GetBook(res.BookDefFile);
-                    FilterInvalidUnit(ref book);
-                    res.BookDef = book;
                 }
+
+                // Parsed once the folder's .xml is known, whatever order the files are listed in.
+                var book = BookUtil.GetBook(res.BookDefFile);
+                FilterInvalidUnit(ref book);
+                res.BookDef = book;
 
                 bookResources.Add(res);
 
@@ -383,17 +378,17 @@ namespace PointRead
             // The left page ends at the left edge of the middle strip, and the right page starts
             // at its right edge. With pDisplay 1200 wide and the strip 70 wide, left x = 600 - 342
             // - 35 = 223 and right x = 600 + 35 = 635.
-            ctrlLeftBookPicBox.Location = new Point(pDisplay.Width / 2 - ctrlLeftBookPicBox.Width - plMiddleBook.Width / 2 - xPerfectOffset, yPerfectOffset);
+            ctrlLeftBookPicBox.Location = new System.Drawing.Point(pDisplay.Width / 2 - ctrlLeftBookPicBox.Width - plMiddleBook.Width / 2 - xPerfectOffset, yPerfectOffset);
 
             ctlRightPic.Height = ctrlLeftBookPicBox.Height;
             ctlRightPic.Width = ctrlLeftBookPicBox.Width;
-            ctlRightPic.Location = new Point(pDisplay.Width / 2 + plMiddleBook.Width / 2 - xPerfectOffset,
+            ctlRightPic.Location = new System.Drawing.Point(pDisplay.Width / 2 + plMiddleBook.Width / 2 - xPerfectOffset,
             yPerfectOffset);
 
             // The strip is 2 pixels shorter and 1 pixel lower than the pages, so it stays inside
             // their top and bottom edges.
             plMiddleBook.Height = ctrlLeftBookPicBox.Height - 2;
-            plMiddleBook.Location = new Point(pDisplay.Width / 2 - plMiddleBook.Width / 2 - xPerfectOffset, yPerfectOffset + 1);
+            plMiddleBook.Location = new System.Drawing.Point(pDisplay.Width / 2 - plMiddleBook.Width / 2 - xPerfectOffset, yPerfectOffset + 1);
 
         }
 
@@ -513,11 +508,12 @@ namespace PointRead
         {
             axWindowsMediaPlayer1.Ctlcontrols.stop();
 
-            // One FrmSinglePage is reused until it is disposed.
+            // One FrmSinglePage, with its handlers, is reused until it is disposed.
             if (singlePage == null || singlePage.IsDisposed)
             {
                 singlePage = new FrmSinglePage(this);
                 singlePage.OnSinglePageClosedEvent += singlePage_OnSinglePageClosedEvent;
+                singlePage.OnHotAreaClicked += singlePage_OnHotAreaClicked;
             }
             singlePage.ZoomRate = 0;
             singlePage.currentBook = currentBook;
@@ -527,7 +523,6 @@ namespace PointRead
             singlePage.Size = new Size(1024, Screen.PrimaryScreen.WorkingArea.Height);
             singlePage.StartPosition = FormStartPosition.CenterScreen;
             singlePage.Location = new System.Drawing.Point(0, 0);
-            singlePage.OnHotAreaClicked += singlePage_OnHotAreaClicked;
 
             // Page turning and unit selection stay disabled while the single page is open.
             // singlePage_OnSinglePageClosedEvent enables them again.
@@ -796,7 +791,7 @@ namespace PointRead
                 , (double)ctrlLeftBookPicBox.Height / (double)ctrlLeftBookPicBox.PictureBox.Image.Height);
             double zoomHeight = ctrlLeftBookPicBox.PictureBox.Image.Height * zoomR;
             var henge = ctrlLeftBookPicBox.Location.Y;
-            plMiddleBook.Location = new Point(plMiddleBook.Location.X, ctrlLeftBookPicBox.Location.Y + (ctrlLeftBookPicBox.Height - (int)Math.Floor(zoomHeight)) / 2);
+            plMiddleBook.Location = new System.Drawing.Point(plMiddleBook.Location.X, ctrlLeftBookPicBox.Location.Y + (ctrlLeftBookPicBox.Height - (int)Math.Floor(zoomHeight)) / 2);
             plMiddleBook.Height = (int)Math.Floor(zoomHeight) + 1;
         }
 
@@ -823,8 +818,9 @@ namespace PointRead
                 axWindowsMediaPlayer1.Ctlcontrols.stop();
                 if (pages.Count == 1)
                 {
-                    LoadBook(pages[0], pages[0].GetData(_CurrentBookResource.ImageFilePath), ctrlLeftBookPicBox);
+                    // The page still on the left moves right before the left box gets the new page.
                     LoadBook(ctrlLeftBookPicBox.currentPage, ctrlLeftBookPicBox.currentPage.GetData(_CurrentBookResource.ImageFilePath), ctlRightPic);
+                    LoadBook(pages[0], pages[0].GetData(_CurrentBookResource.ImageFilePath), ctrlLeftBookPicBox);
                     // rightPage takes the old leftPage before leftPage is overwritten, so the
                     // order of these two lines matters.
                     rightPage = leftPage;
@@ -972,7 +968,7 @@ namespace PointRead
 
             DoubleBuffered = false;
             // With a manual start position, the form opens off-screen at x = -1000.
-            Location = new Point(-1000, 0);
+            Location = new System.Drawing.Point(-1000, 0);
             // This must run after InitializeComponent, which subscribed the handler. From then on,
             // closing the window does not show the confirmation in FrmMain_FormClosing.
             this.FormClosing -= FrmMain_FormClosing;
@@ -1145,7 +1141,7 @@ namespace PointRead
             string strContent = weeb.DoPost(postUrl, urlParms);
             // The response must be a JSON object. If the recordId key is missing, _recordId stays
             // unchanged.
-            Hashtable paramList = JavaScriptConvert.DeserializeObject<System.Collections.Hashtable>(strContent);
+            Hashtable paramList = JsonConvert.DeserializeObject<System.Collections.Hashtable>(strContent);
             // _recordId is static, so every FrmMain instance shares it. Once the server returns a
             // recordId, later posts become updates, and clicks no longer trigger new posts.
             if (paramList["recordId"] != null)

@@ -67,6 +67,9 @@ namespace PointRead
                     {
                         frmMain = new FrmMain();
                     }
+                    // An error in the window's handlers (its Load among them) would otherwise stop at
+                    // the message loop's own handler; rethrown, it reaches the log below.
+                    Application.ThreadException += (sender, e) => System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.Exception).Throw();
                     Application.Run(frmMain);
                 }
                 else

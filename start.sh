@@ -30,7 +30,7 @@ case "${1:-shell}" in
     reader=$!
     # The reader opens off-screen for its host to embed; as the host would, move it onto the screen.
     for _ in $(seq 1 100); do
-      window=$(xwininfo -root -tree 2>/dev/null | awk '/"畅言点读"/ {print $1; exit}')
+      window=$(xwininfo -root -tree 2>/dev/null | awk '/"畅言点读"/ && !w {w = $1} END {print w}')
       [ -n "$window" ] && xdotool windowmove "$window" 0 0 && break
       sleep 0.2
     done

@@ -29,6 +29,7 @@ namespace Tests
                 db.RollbackTransaction();
 
                 Assert.False(db.ExecuteSql("INSERT INTO nosuchtable VALUES (1)"));
+                Assert.Equal(2, db.QueryRecordCount("UPDATE book SET title = title WHERE id < 3"));
 
                 using (var reader = db.QuerySql("SELECT id, title FROM book ORDER BY id"))
                 {
@@ -63,13 +64,15 @@ namespace Tests
         public void SecondCheckerInAnotherProcessIsNotFirst()
         {
             string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            using (var first = new Common.SingleInstanceChecker(name, m => { }))
+            string received = null;
+            using (var first = new Common.SingleInstanceChecker(name, m => received = m))
             {
                 Assert.True(first.IsFirstInstance);
                 Process second = Helper.StartSelf("checker", name, "0");
                 string line = second.StandardOutput.ReadLine();
                 second.WaitForExit();
                 Assert.Equal("first=False", line);
+                Assert.Equal("hello from the second", received);
             }
         }
 

@@ -37,6 +37,7 @@ namespace Tests
                 // Holds a SingleInstanceChecker for args[2] ms and prints whether it was first.
                 var checker = new Common.SingleInstanceChecker(args[1], m => { });
                 Console.WriteLine("first=" + checker.IsFirstInstance);
+                if (!checker.IsFirstInstance) checker.SendMessageToFirstInstance("hello from the second");
                 Console.Out.Flush();
                 Thread.Sleep(int.Parse(args[2]));
                 checker.Dispose();

@@ -118,7 +118,7 @@ namespace Tests
             Call("WndProc", message);
             for (int i = 0; i < 50 && (string)Record()["scores"] != "4"; i++) Thread.Sleep(100);
             Assert.Equal("4", (string)Record()["scores"]);
-            Assert.Single(server.State()["records"].Where(r => (string)r["historyID"] == history));
+            Assert.Single(server.State()["records"], r => (string)r["historyID"] == history);
         }
 
         private static string Program_TempDir()
@@ -145,6 +145,19 @@ namespace Tests
             single.Close();
             Assert.True(Field<Common.ImageButton>("btnNextPage").IsEnabled);
             Assert.True(Field<Common.ImageButton>("bnPreviousPage").IsEnabled);
+        }
+
+        [Fact]
+        public void ExitAsksAndTellsTheHost()
+        {
+            bool told = false;
+            reader.AppExitEventHandler += () => told = true;
+            Dialogs.Answer(DialogResult.No);
+            Call("btnExit_Click_1", null, EventArgs.Empty);
+            Assert.False(told);
+            Dialogs.Answer(DialogResult.Yes);
+            Call("btnExit_Click_1", null, EventArgs.Empty);
+            Assert.True(told);
         }
 
         [Fact]

@@ -51,6 +51,30 @@ namespace Tests
             Assert.NotNull(Shown(form, "ChannelLibrary"));
             Assert.Null(Shown(form, "ChannelLessionStudy"));
 
+            var kernelResponses = new System.Collections.Generic.List<string>();
+            director.KernelHandler.OnKernelResponse += e => kernelResponses.Add(e.ResponseName);
+            typeof(IndexForm).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { Message.Create(form.Handle, 1025, (IntPtr)120, IntPtr.Zero) });
+            Assert.Equal(new[] { "beginrecord" }, kernelResponses);
+
+            // Maximize/restore lays the tab bar out again (the window state itself needs a window manager).
+            Control pnlTabs = form.Controls.Find("pnlTabs", true)[0], rightNav = pnlTabs.Controls.Find("pnlRightNav", true)[0];
+            rightNav.Width = 1;
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.Controls.Find("PicBoxMax", true)[0], new object[] { EventArgs.Empty });
+            Assert.Equal(pnlTabs.Width - 3 * 101 - 45, rightNav.Width);
+
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form about = Application.OpenForms.OfType<AboutUs>().FirstOrDefault();
+                if (about == null) return;
+                timer.Stop();
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(about.Controls.Find("pnlAboutUs", false)[0], new object[] { EventArgs.Empty });
+            };
+            timer.Start();
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.Controls.Find("lblAboutUs", true)[0], new object[] { EventArgs.Empty });
+            Assert.Empty(Application.OpenForms.OfType<AboutUs>());
+
             Dialogs.Answer(DialogResult.Cancel);
             form.Close();
             Assert.False(form.IsDisposed);
@@ -141,8 +165,8 @@ namespace Tests
             Assert.True(first.WaitForExit(15000));
             Assert.True(File.Exists(updaterArgs));
             Assert.True(X.WaitFor("allatro", windows + 1, 30000));
-            Assert.True(Process.GetProcesses().Any(p => p.Id != first.Id && File.Exists("/proc/" + p.Id + "/cmdline")
-                && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("allatro.Shell.exe")));
+            Assert.Contains(Process.GetProcesses(), p => p.Id != first.Id && File.Exists("/proc/" + p.Id + "/cmdline")
+                && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("allatro.Shell.exe"));
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace PointRead
         public event CtlBookCoverPreviewerActivedDelegate Actived;
 
         /// <summary>Raises Actived for this book, as a click on the cover does.</summary>
-        public new void Activate()
+        public void Activate()
         {
             if (Actived != null) Actived(this, _book);
         }

@@ -254,6 +254,7 @@ namespace Tests
 
             string records = Helper.NewTempDir();
             File.WriteAllText(Path.Combine(records, "take1.wav"), "RIFF");
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(records, "again")).FullName, "take1.wav"), "RIFF");
             string args = Uri.EscapeDataString("[\"77\",88.5," + Newtonsoft.Json.JsonConvert.SerializeObject(Newtonsoft.Json.JsonConvert.SerializeObject(new[] { records })) + ",\"ReadAssist\"]");
             Assert.True(Navigate(control.wbsBookCover, "trig://invoke?target=ChannelLessionStudy&method=UploadUserRecord&callback=uploaded&args=" + args));
             JObject upload = server.State()["uploads"].OfType<JObject>().Last();

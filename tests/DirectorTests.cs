@@ -165,6 +165,7 @@ namespace Tests
             Assert.Contains("py ni3 hao3", output);
             Assert.Contains("wav " + (44 + 2 * 8000 * 2), output);
             Assert.Contains("evalresult {\"result\":\"true\",\"score\":50,\"paper\":\"ni3 hao3\",\"options\":\"opts\"}", output);
+            Assert.Contains("pipe open False", output);
             Assert.Contains("stop failed 命令发送失败!", output);
             Assert.Contains("wav again True", output);
         }

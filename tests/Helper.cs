@@ -125,6 +125,8 @@ namespace Tests
             evaluated.WaitOne(10000);
 
             kernel.Close();
+            var pipe = (IntPtr)typeof(allatro.Common.NamePipeClient).GetField("fileHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            Console.WriteLine("pipe open " + File.Exists("/proc/self/fd/" + pipe));
             try
             {
                 kernel.StopRecord();

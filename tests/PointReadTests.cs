@@ -91,6 +91,13 @@ namespace Tests
             Call("bnPreviousPage_Click_1", null, EventArgs.Empty);
             Assert.Equal("1,2", Spread);
             Assert.Equal(202, Right.PictureBox.Image.Width);
+
+            Call("imageButton1_Click", null, EventArgs.Empty);
+            Call("imageButton1_Click", null, EventArgs.Empty);
+            Call("bnPreviousPage_Click_1", null, EventArgs.Empty);
+            Assert.Equal("2,3", Spread);
+            Call("bnPreviousPage_Click", null, EventArgs.Empty);
+            Assert.Equal("1,2", Spread);
         }
 
         [Fact]
@@ -100,6 +107,8 @@ namespace Tests
             Click(Left, 50, 50);
             Assert.True(File.Exists(Path.Combine(temp, "T1book_0.mp3")));
             Assert.Equal(TestBook.Mp3(0.2).Length, new FileInfo(Path.Combine(temp, "T1book_0.mp3")).Length);
+            Click(Right, 190, 200);
+            Assert.Equal(new[] { "0" }, Field<System.Collections.Generic.List<string>>("_hasClickedTCRID"));
             Click(Right, 80, 170);
             Click(Right, 300, 290);
             Assert.Equal(new[] { "0", "1" }, Field<System.Collections.Generic.List<string>>("_hasClickedTCRID"));
@@ -145,6 +154,10 @@ namespace Tests
             single.Close();
             Assert.True(Field<Common.ImageButton>("btnNextPage").IsEnabled);
             Assert.True(Field<Common.ImageButton>("bnPreviousPage").IsEnabled);
+
+            Call("BookPicBox_OnPicBoxDoubleClicked", Left, EventArgs.Empty);
+            var handlers = (Delegate)typeof(ScalablePictureBox).GetField("OnPicBoxDoubleClicked", Any).GetValue(Field<ScalablePictureBox>("singlePagePicbox"));
+            Assert.Single(handlers.GetInvocationList());
         }
 
         [Fact]

@@ -382,7 +382,8 @@ namespace ChannelWeb
                     foreach (FileInfo info in files)
                     {
                         FileItem item = new FileItem(info);
-                        dictionary.Add(info.Name, item);
+                        // Keyed by the path under the folder, so like-named files in subfolders are all sent.
+                        dictionary.Add(info.FullName.Substring(new DirectoryInfo(path).FullName.Length).TrimStart(Path.DirectorySeparatorChar), item);
                     }
                     model.FileItems = dictionary;
                     this._director.UserDataHandle.UploadUserRecord(model);

@@ -124,6 +124,8 @@ namespace PointRead
 
         public void LoadShowAllTipStatus()
         {
+            // The image shown so far is released, with its file, before the other is loaded.
+            if (btnShowAllTips.Image != null) btnShowAllTips.Image.Dispose();
             if (showAllHotArea)
             {
                 btnShowAllTips.Image = Image.FromFile(ImageRootPath + "kedianUnchk_Normal.bmp");
@@ -530,6 +532,9 @@ namespace PointRead
             btnNextPage.IsEnabled = false;
             btnSelectBook.IsEnabled = false;
 
+            // Only the double-click handler for the side last opened stays subscribed.
+            singlePagePicbox.OnPicBoxDoubleClicked -= singlePagePicbox_OnPicBoxDoubleClicked;
+            singlePagePicbox.OnPicBoxDoubleClicked -= singlePagePicbox_OnPicBoxDoubleClicked1;
             if (sender == ctrlLeftBookPicBox)
             {
                 singlePagePicbox.OnPicBoxDoubleClicked += singlePagePicbox_OnPicBoxDoubleClicked;
@@ -688,8 +693,8 @@ namespace PointRead
             {
                 if (pages.Count == 1)
                 {
-                    LoadBook(pages[0], pages[0].GetData(_CurrentBookResource.ImageFilePath), ctrlLeftBookPicBox);
                     LoadBook(ctrlLeftBookPicBox.currentPage, ctrlLeftBookPicBox.currentPage.GetData(_CurrentBookResource.ImageFilePath), ctlRightPic);
+                    LoadBook(pages[0], pages[0].GetData(_CurrentBookResource.ImageFilePath), ctrlLeftBookPicBox);
                     rightPage = leftPage;
                     leftPage = pages[0];
                 }
@@ -837,7 +842,7 @@ namespace PointRead
                 btnNextPage.Cursor = Cursors.Hand;
             }
 
-            if (PrevPages.Count == 0)
+            if (Util.GetPrevPage(currentBook, leftPage) == null)
             {
                 bnPreviousPage.Cursor = Cursors.Default;
             }
@@ -847,12 +852,12 @@ namespace PointRead
         {
             var pages = NextPages;
 
-            if (NextPages.Count > 0)
+            if (pages.Count > 0)
             {
                 axWindowsMediaPlayer1.Ctlcontrols.stop();
                 // With only one page left, the old right page moves to the left and the new page
                 // goes on the right. The next button then shows the default cursor.
-                if (NextPages.Count == 1)
+                if (pages.Count == 1)
                 {
                     LoadBook(pages[0], pages[0].GetData(_CurrentBookResource.ImageFilePath), ctlRightPic);
                     LoadBook(rightPage, rightPage.GetData(_CurrentBookResource.ImageFilePath), ctrlLeftBookPicBox);
@@ -871,7 +876,7 @@ namespace PointRead
                 bnPreviousPage.Cursor = Cursors.Hand;
             }
 
-            if (NextPages.Count == 0)
+            if (Util.GetNextPage(currentBook, rightPage) == null)
             {
                 btnNextPage.Cursor = Cursors.Default;
             }
@@ -1103,8 +1108,9 @@ namespace PointRead
                     postRecordThread.Start(paramList);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log.Error(string.Format("发送学习记录异常错误{0}:{1}", ex.Message, ex.StackTrace));
             }
         }
 
@@ -1115,7 +1121,7 @@ namespace PointRead
         public void PostStudyRecordThread(object obj)
         {
             // threadLocker is static, so update posts from all instances run one at a time.
-            // Failures are swallowed.
+            // Failures are logged.
             lock (threadLocker)
             {
 
@@ -1127,9 +1133,9 @@ namespace PointRead
                     IDictionary<string, string> urlParms = paramList["urlParms"] as Dictionary<string, string>;
                     PostStudyRecordHandle(postUrl, urlParms);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    Log.Error(string.Format("发送学习记录异常错误{0}:{1}", ex.Message, ex.StackTrace));
                 }
             }
         }

@@ -139,9 +139,9 @@ namespace PointRead
         }
 
         /// <summary>
-        /// Even-odd ray test: counts polygon edges crossed by a horizontal ray to the left of pnt;
-        /// an odd count means inside. Horizontal edges are skipped, which also avoids dividing by
-        /// zero.
+        /// Even-odd ray test: counts polygon edges crossed by a horizontal ray to the right of pnt,
+        /// whichever way the edge runs; an odd count means inside. Horizontal edges are skipped,
+        /// which also avoids dividing by zero.
         /// </summary>
         public static bool PointInFeaces(System.Drawing.Point pnt, System.Drawing.Point[] pntlist)
         {
@@ -159,7 +159,8 @@ namespace PointRead
 
                 if (((pntlist[i].Y == pntlist[j].Y)
                          || (pnt.Y < pntlist[i].Y)
-                         || (pnt.Y >= pntlist[j].Y))
+                         || (pnt.Y >= pntlist[j].Y)
+                         || ((pnt.X) >= (((((pntlist[j].X - pntlist[i].X) * (pnt.Y - pntlist[i].Y)) / (pntlist[j].Y - pntlist[i].Y))) + pntlist[i].X)))
                      && ((pnt.Y < pntlist[j].Y)
                          || (pnt.Y >= pntlist[i].Y)
                          || ((pnt.X) >= (((((pntlist[j].X - pntlist[i].X) * (pnt.Y - pntlist[i].Y)) / (pntlist[j].Y - pntlist[i].Y))) + pntlist[i].X)))) continue;
@@ -236,7 +237,7 @@ namespace PointRead
             try
             {
                 string filename = PointReadConstant.BookDir + "Image.data";
-                using (System.IO.FileStream fsReader = new System.IO.FileStream(filename, System.IO.FileMode.Open))
+                using (System.IO.FileStream fsReader = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     byte[] temp = new byte[8];
 

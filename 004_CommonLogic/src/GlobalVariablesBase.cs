@@ -81,6 +81,8 @@ namespace CommonLogic
 
         public void Dispose()
         {
+            if (dbConnection != null)
+                dbConnection.Dispose();
         }
 
         #endregion

@@ -17,7 +17,7 @@ namespace CommonLogic {
 
         public const int MSG_INK_COLOR = 1029;
 
-        public const int MSG_INK_WIDTH = 1029;
+        public const int MSG_INK_WIDTH = 1030;
 
         /// <summary>
         /// Bare file names, with no folder attached.

@@ -146,8 +146,8 @@ namespace allatro.Common
         public static void Close()
         {
             //释放句柄
-            if (_mainHandle != IntPtr.Zero)
-                NamedPipeNative.CloseHandle(_mainHandle);
+            if (fileHandle != IntPtr.Zero)
+                NamedPipeNative.CloseHandle(fileHandle);
             // Stops the kernel even when it was already running and only found by name, not
             // started here.
             if (kernel != null && !kernel.HasExited)

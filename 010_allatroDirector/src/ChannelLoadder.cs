@@ -32,7 +32,7 @@ namespace allatro.Director
         }
 
         /// <summary>
-        /// Every child of the named node must carry name, displayName, type, index, visible,
+        /// Every child element of the named node must carry name, displayName, type, index, visible,
         /// changeType and record attributes. If one is missing, or the node itself is missing,
         /// loading stops with an exception.
         /// </summary>
@@ -50,6 +50,8 @@ namespace allatro.Director
             for (int i = 0; i < node.ChildNodes.Count; i++)
             {
                 XmlNode n = node.ChildNodes[i];
+                // Comments among the entries are skipped.
+                if (n.NodeType != XmlNodeType.Element) continue;
 
                 string name = n.Attributes["name"].Value;
                 string displayName = n.Attributes["displayName"].Value;
@@ -100,6 +102,7 @@ namespace allatro.Director
 
                         foreach (XmlNode viewNode in viewNodes.ChildNodes)
                         {
+                            if (viewNode.NodeType != XmlNodeType.Element) continue;
                             channel.AddViewer(viewNode.Attributes["name"].Value, null);
                         }
 

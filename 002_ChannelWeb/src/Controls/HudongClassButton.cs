@@ -108,6 +108,12 @@ namespace ChannelWeb.Controls
             this.pnlFeaturePic.CreateGraphics().DrawImage(_images[1], _bounds);
             this.pnlFeaturePic.CreateGraphics().DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
 
+            // Removed first, so that enabling again does not add the handlers twice.
+            this.MouseLeave -= new EventHandler(ImageButton_MouseLeave);
+            this.pnlFeaturePic.MouseEnter -= new EventHandler(PicBoxFeatureIcon_MouseEnter);
+            this.pnlFeaturePic.MouseLeave -= new EventHandler(PicBoxFeatureIcon_MouseLeave);
+            this.pnlFeaturePic.MouseDown -= new MouseEventHandler(PicBoxFeatureIcon_MouseDown);
+            this.pnlFeaturePic.Cursor = Cursors.Hand;
             this.MouseLeave += new EventHandler(ImageButton_MouseLeave);
             this.pnlFeaturePic.MouseEnter += new EventHandler(PicBoxFeatureIcon_MouseEnter);
             this.pnlFeaturePic.MouseLeave += new EventHandler(PicBoxFeatureIcon_MouseLeave);
@@ -129,8 +135,11 @@ namespace ChannelWeb.Controls
             if (_enabled)
             {
                 this.Cursor = Cursors.Default;
-                this.pnlFeaturePic.CreateGraphics().DrawImage(_images[1], _bounds);
-                this.pnlFeaturePic.CreateGraphics().DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
+                using (Graphics g = this.pnlFeaturePic.CreateGraphics())
+                {
+                    g.DrawImage(_images[1], _bounds);
+                    g.DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
+                }
             }
         }
         void PicBoxFeatureIcon_MouseEnter(object sender, EventArgs e)
@@ -138,8 +147,11 @@ namespace ChannelWeb.Controls
             if (_enabled)
             {
                 this.Cursor = Cursors.Hand;
-                this.pnlFeaturePic.CreateGraphics().DrawImage(_images[0], _bounds);
-                this.pnlFeaturePic.CreateGraphics().DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.White, _bounds.X + 10, _bounds.Y + 7);
+                using (Graphics g = this.pnlFeaturePic.CreateGraphics())
+                {
+                    g.DrawImage(_images[0], _bounds);
+                    g.DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.White, _bounds.X + 10, _bounds.Y + 7);
+                }
             }
         }
         void PicBoxFeatureIcon_MouseDown(object sender, MouseEventArgs e)
@@ -154,8 +166,11 @@ namespace ChannelWeb.Controls
         {
             if (_enabled)
             {
-                this.pnlFeaturePic.CreateGraphics().DrawImage(_images[1], _bounds);
-                this.pnlFeaturePic.CreateGraphics().DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
+                using (Graphics g = this.pnlFeaturePic.CreateGraphics())
+                {
+                    g.DrawImage(_images[1], _bounds);
+                    g.DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
+                }
             }
         }
         #endregion
@@ -171,7 +186,7 @@ namespace ChannelWeb.Controls
             else
                 e.Graphics.DrawImage(_images[2], _bounds);
 
-            e.Graphics.DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
+            e.Graphics.DrawString(DisplayTest, this.pnlFeaturePic.Font, _enabled ? Brushes.Black : Brushes.Gray, _bounds.X + 10, _bounds.Y + 7);
         }
     }
 }

@@ -104,6 +104,12 @@ namespace ChannelWeb.Controls
         {
             _theme.SetEventStyle(this, PicBoxFeatureIcon, "Enable");
 
+            // Removed first, so that handlers already wired are not added twice.
+            this.MouseLeave -= new EventHandler(ImageButton_MouseLeave);
+            PicBoxFeatureIcon.MouseHover -= new EventHandler(PicBoxFeatureIcon_MouseHover);
+            PicBoxFeatureIcon.MouseLeave -= new EventHandler(PicBoxFeatureIcon_MouseLeave);
+            PicBoxFeatureIcon.MouseDown -= new MouseEventHandler(PicBoxFeatureIcon_MouseDown);
+            PicBoxFeatureIcon.Cursor = Cursors.Hand;
             this.MouseLeave += new EventHandler(ImageButton_MouseLeave);
             PicBoxFeatureIcon.MouseHover += new EventHandler(PicBoxFeatureIcon_MouseHover);
             PicBoxFeatureIcon.MouseLeave += new EventHandler(PicBoxFeatureIcon_MouseLeave);

@@ -41,6 +41,12 @@ namespace Tests
                 Assert.True(bytes >= 16000);
                 Assert.Equal(SpeechStatus.Idle, speech.State);
                 Assert.Equal(1, speech.GetAudioLength(file));
+
+                string full = Path.Combine(dir, "full.wav");
+                recorded.Reset();
+                speech.RecordFile(full, 1);
+                Assert.True(recorded.WaitOne(5000));
+                Assert.True(File.Exists(full));
             }
         }
 
@@ -64,6 +70,11 @@ namespace Tests
                 speech.PlayRange(file, 0.5f, 1.0f, out length);
                 Assert.True(played.WaitOne(3000));
                 Assert.InRange(clock.ElapsedMilliseconds, 400, 1400);
+
+                clock.Restart();
+                speech.PlayRange(Wav.Write(Path.Combine(dir, "wide.wav"), 16000, 4.0, 0.5), 1.0f, 4.0f, out length);
+                Assert.True(played.WaitOne(6000));
+                Assert.InRange(clock.ElapsedMilliseconds, 2500, 5000);
 
                 speech.PlayFile(file, out length);
                 speech.Stop();

@@ -84,6 +84,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ShellControlsWorkOnTheirOwnAndAHeaderDragEndsWithTheMove()
+        {
+            new ChannelControl(allatro.Common.ThemeEngine.DefaultTheme).SelectControl("ChannelEduVideo");
+            Assert.Single(new ProgressUtil(ProgressBarType.DualProgressBar).Controls);
+
+            using (var form = new IndexForm())
+            {
+                Control header = form.Controls.Find("TopLogoPanel", true)[0];
+                var buttons = new MinMaxImgBtn();
+                header.Controls.Add(buttons);
+                Assert.NotEqual(IntPtr.Zero, buttons.Handle);
+                Assert.NotNull(((PictureBox)buttons.Controls.Find("PicBoxClose", false)[0]).Image);
+
+                var press = new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) };
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(header, press);
+                typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(header, press);
+                object own = typeof(IndexForm).GetField("_minMaxImgBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.False((bool)typeof(MinMaxImgBtn).GetField("isDragFrom", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(own));
+            }
+        }
+
+        [Fact]
         public void ShowDownloadFetchesTheZipAndUnzipsIt()
         {
             var zip = new MemoryStream();

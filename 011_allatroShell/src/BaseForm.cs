@@ -27,7 +27,7 @@ namespace allatro.Shell
         {
             InitializeComponent();
             ControlsEventBind();
-            ThemeEngine t = new ThemeEngine(new IndexForm());
+            ThemeEngine t = new ThemeEngine(this);
             Label l=new Label();
             l.Text = "sssssssssssssssss";
             l.ForeColor = Color.Black;
@@ -81,6 +81,8 @@ namespace allatro.Shell
             {
                 ReleaseCapture();
                 SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
+                // The system move loop takes the mouse-up, so the drag ends here.
+                isDragFrom = false;
             }
 
         }

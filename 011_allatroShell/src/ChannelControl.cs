@@ -107,7 +107,7 @@ namespace allatro.Shell
                 // mouse leaving.
                 if (!IsLibraryClick)
                 {
-                    pnlLibrary.CreateGraphics().DrawImage(_btnLibarayImage[2], _boundLibrary);
+                    using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibarayImage[2], _boundLibrary);
                 }
             }
             catch (Exception err)
@@ -143,7 +143,8 @@ namespace allatro.Shell
                         tabControlNavigations.SelectedTab = control as TabPage;
                         ChannelSelectChangedEventArgs e = new ChannelSelectChangedEventArgs();
                         e.ChannelName = channelName;
-                        SelectChanged(this, e);
+                        if (SelectChanged != null)
+                            SelectChanged(this, e);
                     }
                 }
                 else if (control is Panel)
@@ -176,7 +177,7 @@ namespace allatro.Shell
         {
             // Draws directly, without waiting for Paint, and clears both pressed flags and the tab
             // control's button flag.
-            pnlLibrary.CreateGraphics().DrawImage(_btnLibarayImage[2], _boundLibrary);
+            using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibarayImage[2], _boundLibrary);
             IsLibraryClick = false;
             IsHistoyrClick =false;
             FlatTabControl.setFlagByButton(false);
@@ -251,7 +252,7 @@ namespace allatro.Shell
                 string channelName = "ChannelLibrary";
 
                 _theme.SetEventStyle(this, pnlLibrary, "Click");
-                pnlLibrary.CreateGraphics().DrawImage(_btnLibarayImage[1], _boundLibrary);
+                using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibarayImage[1], _boundLibrary);
                 IsLibraryClick = true;
                 IsHistoyrClick = false;
                 FlatTabControl.setFlagByButton(IsLibraryClick);
@@ -285,11 +286,10 @@ namespace allatro.Shell
 
         private void pnlLibrary_Paint(object sender, PaintEventArgs e)
         {
-            // Taken from the first Paint only, so later partial repaints do not change the draw
-            // area.
+            // The whole panel, taken at the first Paint, whatever part of it that Paint redraws.
             if (_boundLibrary.IsEmpty)
             {
-                _boundLibrary = e.ClipRectangle;
+                _boundLibrary = pnlLibrary.ClientRectangle;
             }
             Graphics g = e.Graphics;
             // Redrawing from the flag keeps the pressed state after any invalidation.
@@ -313,7 +313,7 @@ namespace allatro.Shell
             {
                 if (!IsLibraryClick)
                 {
-                    pnlLibrary.CreateGraphics().DrawImage(_btnLibarayImage[0], _boundLibrary);
+                    using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibarayImage[0], _boundLibrary);
                 }
             }
             catch (Exception err)

@@ -51,7 +51,8 @@ namespace allatro.Shell
         public MinMaxImgBtn()
         {
             InitializeComponent();
-            InitStyle(string.Empty);
+            // The parent form, which names the theme, is known only once the control is placed on it.
+            HandleCreated += (sender, e) => InitStyle(string.Empty);
         }
 
         public MinMaxImgBtn(string themeName)
@@ -84,7 +85,7 @@ namespace allatro.Shell
         private void _topLogoPanel_MouseMove(object sender, MouseEventArgs e)
         {
             // Dragging works only in the Normal state, so a maximized form cannot be moved. The
-            // flag is set on mouse down and cleared on mouse up.
+            // flag is set on mouse down and cleared on mouse up or once the move is handed on.
             if (isDragFrom && ParentForm.WindowState == FormWindowState.Normal)
             {
                 ReleaseCapture();
@@ -92,6 +93,8 @@ namespace allatro.Shell
                 // being dragged. ReleaseCapture first frees the mouse from the panel so the system
                 // move loop can take it.
                 SendMessage(this.ParentForm.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
+                // The system move loop takes the mouse-up, so the drag ends here.
+                isDragFrom = false;
             }
         }
 

@@ -87,6 +87,8 @@ namespace allatro.Shell
 
         private void InitDualProgressBar()
         {
+            // The bar is built once; the typed constructor asks again after this() built it.
+            if (_dualProgressBar != null) return;
             // One gloss painter is shared by the background and progress painters, so changing it
             // affects both.
             GradientGlossPainter glossPainter = new GradientGlossPainter();

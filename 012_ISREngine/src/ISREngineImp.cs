@@ -167,6 +167,7 @@ namespace ISREngine
 
             if (0 != ErrorCode)
             {
+                ISRDllImport.QISRSessionEnd(this.ISRSessionId, ISR_REC_STOP_OTHER);
                 throw new ISREngineException(String.Format("QISRGrammarActivate Fail ErrorCode[{0}]", ErrorCode));
             }
 
@@ -344,11 +345,23 @@ namespace ISREngine
                     }
 
                 }
+                catch (ThreadAbortException)
+                {
+                    // The abort raised by ISRSessionEnd leaves the worker thread and is not
+                    // reported through the event.
+                    throw;
+                }
                 catch (Exception)
                 {
-                    // Any exception, including the abort raised by ISRSessionEnd, leaves the
-                    // worker thread and is not reported through the event.
-                    throw;
+                    // Any other failure, such as a result not ready or lacking the expected
+                    // nodes, ends the session and is reported as failure with an empty array, as
+                    // a write error is; thrown on this thread it would end the process.
+                    ISRDllImport.QISRSessionEnd(this.ISRSessionId, ISR_REC_STOP_OTHER);
+                    if (null != this.isrResultHandler)
+                    {
+                        this.isrResultHandler(ISRResultState.ISR_RET_FAIL, new String[0]);
+                    }
+                    return;
                 }
             }
         }

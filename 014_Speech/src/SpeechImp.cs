@@ -240,9 +240,10 @@ namespace Speech
 			catch(ThreadAbortException)
 			{
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				throw new SpeechPlayException(String.Format("{0}\r\n{1}", e.Message, e.StackTrace), e);
+				// An error ends this worker only: thrown on this thread, no caller could catch it
+				// and it would end the process.
 			}
 		}
 
@@ -300,9 +301,9 @@ namespace Speech
 					}
 				}
 
-				// StopRecord here does not save the file; only Stop saves the file, so recording
-				// that runs to its full length leaves no file written by this class.
-				_audioEditor.StopRecord();
+				// A recording that runs to its full length is stopped and saved as Stop does; after
+				// a Stop from the user, Stop finds the recorder idle and does nothing.
+				Stop();
 
 				//触发录音结束事件
 				if (Recorded != null)
@@ -311,10 +312,10 @@ namespace Speech
 				}
 
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				if(!(e is ThreadAbortException))
-					throw new SpeechRecordException(String.Format("{0}\r\n{1}", e.Message, e.StackTrace), e);
+				// An error, like the abort, ends this worker only: thrown on this thread, no caller
+				// could catch it and it would end the process.
 			}
 		}
 
@@ -387,9 +388,10 @@ namespace Speech
 			catch (ThreadAbortException)
 			{
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				throw new SpeechTestSoundException(String.Format("{0}\r\n{1}", e.Message, e.StackTrace), e);
+				// An error ends this worker only: thrown on this thread, no caller could catch it
+				// and it would end the process.
 			}
 		}
 		
@@ -510,11 +512,10 @@ namespace Speech
 
 			try
 			{
-				// The sample rate is read before OpenFile, so the range is computed from the
-				// previously loaded rate; for example, at 16000 Hz, 1.5 s to 3 s is samples 24000
-				// to 48000.
-				int fq = _audioEditor.nSamplesPerSec;
+				// The range is computed from the opened file's sample rate; for example, at
+				// 16000 Hz, 1.5 s to 3 s is samples 24000 to 48000.
 				_audioEditor.OpenFile(fileName);
+				int fq = _audioEditor.nSamplesPerSec;
 
 				fileLength = _audioEditor.AudioLength;
 
@@ -891,6 +892,8 @@ namespace Speech
 				_audioEditor.NewDataComing -= new _DiAudioX2Events_NewDataComingEventHandler(_audioEditor_NewDataComing);
 				if (AudioEditorCreate)
 					_audioEditor.Dispose();
+				if (_hostForm != null)
+					_hostForm.Dispose();
 			}
 			catch (Exception e)
 			{

@@ -131,7 +131,7 @@ namespace ViewerStandaloneApp
                 _director.UserDataHandle.UpdateUserHistory(_userHistoryModel);
 
                 int progress = _director.UserDataHandle.GetStudyProgress(Constants.UserName, Constants.CurrentUnitId);
-                if (preProgress < 100 && preProgress > 0 && progress >= 100)
+                if (preProgress < 100 && progress >= 100)
                 {
                     UserCreditModel creditModel = new UserCreditModel()
                     {

@@ -290,8 +290,8 @@ int SetForegroundWindow(void *hwnd) { return 1; }
 int ReleaseCapture(void) { return 1; }
 int ShowWindow(void *hwnd, int cmd) { return 1; }
 void *SetParent(void *child, void *parent) { return parent; }
-int64_t SetWindowLongA(void *hwnd, int index, int64_t value) { return 1; }
-int64_t GetWindowLongA(void *hwnd, int index) { return 0; }
+int SetWindowLongA(void *hwnd, int index, int value) { return 1; }
+int GetWindowLongA(void *hwnd, int index) { return 0; }
 int MoveWindow(void *hwnd, int x, int y, int w, int h, int repaint) { return 1; }
 int PostMessageA(void *hwnd, unsigned msg, intptr_t w, intptr_t l) { return 1; }
 int AnimateWindow(void *hwnd, int time, int flags) { return 1; }

@@ -177,7 +177,7 @@ namespace ChannelWeb.Controls
 
         private void pnlFeaturePic_Paint(object sender, PaintEventArgs e)
         {
-            if (_bounds.IsEmpty) _bounds = e.ClipRectangle;
+            if (_bounds.IsEmpty) _bounds = pnlFeaturePic.ClientRectangle;
 
             if (_enabled)
             {

@@ -77,9 +77,9 @@ SetLastError = true, ExactSpelling = true)]
         /// we use GWL_STYLE with SetWindowLong.
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "GetWindowLongA", SetLastError = true)]
-        private static extern long GetWindowLong(IntPtr hwnd, int nIndex);
+        private static extern int GetWindowLong(IntPtr hwnd, int nIndex);
         [DllImport("user32.dll", EntryPoint = "SetWindowLongA", SetLastError = true)]
-        private static extern long SetWindowLong(IntPtr hwnd, int nIndex, long dwNewLong);
+        private static extern int SetWindowLong(IntPtr hwnd, int nIndex, int dwNewLong);
 
         /// <summary>
         /// And last but not least, sizing the program to fit inside
@@ -93,7 +93,7 @@ SetLastError = true, ExactSpelling = true)]
         static extern bool MoveWindow(IntPtr hwnd, int x, int y, int cx, int cy, bool repaint);
 
         [DllImport("user32.dll", EntryPoint = "PostMessageA", SetLastError = true)]
-        private static extern bool PostMessage(IntPtr hwnd, uint Msg, Int64 wParam, Int64 lParam);
+        private static extern bool PostMessage(IntPtr hwnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
         [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
         public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
@@ -138,7 +138,7 @@ SetLastError = true, ExactSpelling = true)]
         {
             if (_appWinHandle != IntPtr.Zero)
             {
-                PostMessage(_appWinHandle, WM_CLOSE, 0, 0);
+                PostMessage(_appWinHandle, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                 System.Threading.Thread.Sleep(1000);
                 _appWinHandle = IntPtr.Zero;
             }
@@ -182,6 +182,7 @@ SetLastError = true, ExactSpelling = true)]
                 {
                     currentProcess = processes[0];
                     currentProcess.Kill();
+                    currentProcess.Dispose();
                 }
 
                 currentProcess = Process.Start(exeFile, args);
@@ -192,11 +193,15 @@ SetLastError = true, ExactSpelling = true)]
 
                 if (!embedSelf && inputIdle)
                 {
-                    while (_appWinHandle == IntPtr.Zero)
+                    // Waits up to 10 s for the program's main window; one that has shown none by
+                    // then, or has ended, is not embedded, and this is logged below.
+                    for (int wait = 0; wait < 100 && _appWinHandle == IntPtr.Zero; wait++)
                     {
-                        this._appWinHandle = Process.GetProcessById
-                            (currentProcess.Id).MainWindowHandle;
+                        System.Threading.Thread.Sleep(100);
+                        currentProcess.Refresh();
+                        this._appWinHandle = currentProcess.MainWindowHandle;
                     }
+                    if (_appWinHandle == IntPtr.Zero) throw new TimeoutException(exeFile + " showed no main window");
 
                     SetParent(_appWinHandle, this.Handle);
                     SetWindowLong(_appWinHandle, GWL_STYLE, WS_VISIBLE);

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using CommonLogic;
 using Xunit;
 
@@ -130,6 +131,22 @@ namespace Tests
 
             Assert.False(Common.CommonFunction.WinExecAndWait32("no-such-program-here", "", ProcessWindowStyle.Hidden, ref output, ref code));
             Assert.Equal(65535, code);
+        }
+
+        [Fact]
+        public void SimpleExportExcelWritesOneWorkbookThatParses()
+        {
+            var table = new DataTable();
+            table.Columns.Add("A&B");
+            table.Rows.Add("<1>");
+            string file = Path.Combine(Helper.NewTempDir(), "out.xml");
+            Common.CommonFunction.SimpleExportExcel(table, file);
+            Common.CommonFunction.SimpleExportExcel(table, file);
+
+            var workbook = new System.Xml.XmlDocument();
+            workbook.Load(file);
+            var cells = workbook.GetElementsByTagName("Data", "urn:schemas-microsoft-com:office:spreadsheet");
+            Assert.Equal(new[] { "A&B", "<1>" }, cells.Cast<System.Xml.XmlNode>().Select(c => c.InnerText));
         }
 
         [Fact]

@@ -38,8 +38,10 @@ namespace DBAccess
         /// </summary>
         public int QueryRecordCount(string Sql)
         {
-            SQLiteDataReader reader = QuerySql(Sql);
-            return reader.RecordsAffected;
+            using (SQLiteDataReader reader = QuerySql(Sql))
+            {
+                return reader.RecordsAffected;
+            }
         }
 
         /// <summary>
@@ -49,19 +51,20 @@ namespace DBAccess
         {
             try
             {
-                SQLiteCommand cmd = new SQLiteCommand(Sql, _sqliteConn);
-
-                // Every stored parameter is bound to each command, and the list stays until
-                // ParamtersClear is called.
-                foreach (Parameter pr in Parameters)
+                using (SQLiteCommand cmd = new SQLiteCommand(Sql, _sqliteConn))
                 {
-                    SQLiteParameter paramter = new SQLiteParameter(pr.ParamterName, pr.DBType);
-                    paramter.Value = pr.ParamterValue;
+                    // Every stored parameter is bound to each command, and the list stays until
+                    // ParamtersClear is called.
+                    foreach (Parameter pr in Parameters)
+                    {
+                        SQLiteParameter paramter = new SQLiteParameter(pr.ParamterName, pr.DBType);
+                        paramter.Value = pr.ParamterValue;
 
-                    cmd.Parameters.Add(paramter);
+                        cmd.Parameters.Add(paramter);
+                    }
+
+                    cmd.ExecuteNonQuery();
                 }
-
-                cmd.ExecuteNonQuery();
                 return true;
 
             }

@@ -68,6 +68,7 @@ namespace Common
                 // Returns as soon as the process starts; its exit code and output are never looked
                 // at.
                 myProcess.Start();
+                myProcess.Close();
                 Res = true;
             }
             catch
@@ -168,9 +169,9 @@ namespace Common
                 Process[] processArrary = Process.GetProcessesByName(processName);
                 foreach (Process item in processArrary)
                 {
-                    // A failing Kill ends the loop through the outer catch, so later processes
-                    // with the same name stay alive.
-                    item.Kill();
+                    // A failing Kill, such as for a process that has just ended, skips that one
+                    // only.
+                    try { item.Kill(); } catch { }
                 }
             }
             catch
@@ -320,9 +321,9 @@ namespace Common
         public static string Log_Info(string format, params object[] args)
         {
             string str = string.Format(format, args);
-            // Example: process 1234 on thread 5 gives "[Px04D2][Tx0005]". "hh" is a 12-hour clock
-            // with no AM/PM, so morning and evening times look the same.
-            string retstr = string.Format("[{0}][INF][Px{1:X4}][Tx{2:X4}] {3}\r\n", DateTime.Now.ToString("yyyy/MM/dd-hh:mm:ss fff"), System.Diagnostics.Process.GetCurrentProcess().Id, Thread.CurrentThread.ManagedThreadId, str);
+            // Example: process 1234 on thread 5 gives "[Px04D2][Tx0005]". The hour is on a 24-hour
+            // clock.
+            string retstr = string.Format("[{0}][INF][Px{1:X4}][Tx{2:X4}] {3}\r\n", DateTime.Now.ToString("yyyy/MM/dd-HH:mm:ss fff"), System.Diagnostics.Process.GetCurrentProcess().Id, Thread.CurrentThread.ManagedThreadId, str);
             return retstr;
         }
 
@@ -408,9 +409,9 @@ namespace Common
                     System.Threading.Thread.Sleep(100);
                 }
 
-                // A thread that stops on the very last poll still reports failure, because the
-                // counter has already reached timeout.
-                if (timerout_count < timeout)
+                // Success is the thread's own state, so a thread that stops on the very last poll
+                // also counts.
+                if (thread.ThreadState == System.Threading.ThreadState.Stopped)
                 {
                     return 0;
                 }
@@ -481,24 +482,22 @@ namespace Common
             temp.AppendLine(" <Worksheet ss:Name=\"Sheet1\">");
             temp.AppendLine("  <Table>");
             temp.AppendLine("   <Row>");
-            // Captions and values go into the XML without escaping, and every cell is written with
-            // type String.
-            for (int i = 0; i < dt.Columns.Count; i++) temp.AppendLine("    <Cell><Data ss:Type=\"String\">" + dt.Columns[i].Caption + "</Data></Cell>");
+            // Captions and values are escaped for XML, and every cell is written with type String.
+            for (int i = 0; i < dt.Columns.Count; i++) temp.AppendLine("    <Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(dt.Columns[i].Caption) + "</Data></Cell>");
             temp.AppendLine("   </Row>");
             foreach (DataRow dr in dt.Rows)
             {
                 temp.AppendLine("   <Row>");
                 Object[] values = dr.ItemArray;
                 // A DBNull value turns into an empty string.
-                for (int i = 0; i <= values.GetUpperBound(0); i++) temp.AppendLine("    <Cell><Data ss:Type=\"String\">" + values[i].ToString() + "</Data></Cell>");
+                for (int i = 0; i <= values.GetUpperBound(0); i++) temp.AppendLine("    <Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(values[i].ToString()) + "</Data></Cell>");
                 temp.AppendLine("   </Row>");
             }
             temp.AppendLine("  </Table>");
             temp.AppendLine(" </Worksheet>");
             temp.AppendLine("</Workbook>");
-            // Opened in append mode, so exporting to a file that already exists adds a second
-            // workbook after the first.
-            using (StreamWriter sw = new StreamWriter(fileName, true, Encoding.UTF8))
+            // A file that already exists is replaced.
+            using (StreamWriter sw = new StreamWriter(fileName, false, Encoding.UTF8))
             {
                 sw.Write(temp.ToString());
             }

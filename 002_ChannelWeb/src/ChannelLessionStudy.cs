@@ -375,7 +375,8 @@ namespace ChannelWeb
             foreach (string str in strArray)
             {
                 string path = str;
-                FileInfo[] files = new DirectoryInfo(path).GetFiles("*.*", SearchOption.AllDirectories);
+                DirectoryInfo folder = new DirectoryInfo(path);
+                FileInfo[] files = folder.GetFiles("*.*", SearchOption.AllDirectories);
                 Dictionary<string, FileItem> dictionary = new Dictionary<string, FileItem>();
                 if (files.Length > 0)
                 {
@@ -383,7 +384,7 @@ namespace ChannelWeb
                     {
                         FileItem item = new FileItem(info);
                         // Keyed by the path under the folder, so like-named files in subfolders are all sent.
-                        dictionary.Add(info.FullName.Substring(new DirectoryInfo(path).FullName.Length).TrimStart(Path.DirectorySeparatorChar), item);
+                        dictionary.Add(info.FullName.Substring(folder.FullName.Length).TrimStart(Path.DirectorySeparatorChar), item);
                     }
                     model.FileItems = dictionary;
                     this._director.UserDataHandle.UploadUserRecord(model);

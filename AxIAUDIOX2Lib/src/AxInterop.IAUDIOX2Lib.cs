@@ -571,8 +571,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetEndPosInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetEndPosInMs();
-      return retVal;
+      return this.ocx.GetEndPosInMs();
     }
 
     public virtual int GetStartShowPosInMs()
@@ -580,8 +579,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetStartShowPosInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetStartShowPosInMs();
-      return retVal;
+      return this.ocx.GetStartShowPosInMs();
     }
 
     public virtual int GetEndShowPosInMs()
@@ -589,8 +587,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetEndShowPosInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetEndShowPosInMs();
-      return retVal;
+      return this.ocx.GetEndShowPosInMs();
     }
 
     /// <summary>
@@ -601,8 +598,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetSelectRangeInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetSelectRangeInMs(lStartTime, lEndTime);
-      return retVal;
+      return this.ocx.SetSelectRangeInMs(lStartTime, lEndTime);
     }
 
     public virtual int SetShowRangeInMs(int lStart, int lEnd)
@@ -610,8 +606,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetShowRangeInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetShowRangeInMs(lStart, lEnd);
-      return retVal;
+      return this.ocx.SetShowRangeInMs(lStart, lEnd);
     }
 
     public virtual int SetSelectStartInMs(int lStart)
@@ -619,8 +614,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetSelectStartInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetSelectStartInMs(lStart);
-      return retVal;
+      return this.ocx.SetSelectStartInMs(lStart);
     }
 
     public virtual int SetSelectEndInMs(int lEnd)
@@ -628,8 +622,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetSelectEndInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetSelectEndInMs(lEnd);
-      return retVal;
+      return this.ocx.SetSelectEndInMs(lEnd);
     }
 
     public virtual int SetShowStartInMs(int lStart)
@@ -637,8 +630,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetShowStartInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetShowStartInMs(lStart);
-      return retVal;
+      return this.ocx.SetShowStartInMs(lStart);
     }
 
     public virtual int SetShowEndInMs(int lEnd)
@@ -646,8 +638,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetShowEndInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetShowEndInMs(lEnd);
-      return retVal;
+      return this.ocx.SetShowEndInMs(lEnd);
     }
 
     public virtual int PlayRangeInMs(int lStart, int lEnd)
@@ -655,8 +646,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("PlayRangeInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.PlayRangeInMs(lStart, lEnd);
-      return retVal;
+      return this.ocx.PlayRangeInMs(lStart, lEnd);
     }
 
     public virtual int GetCursorPosInMs()
@@ -664,8 +654,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetCursorPosInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetCursorPosInMs();
-      return retVal;
+      return this.ocx.GetCursorPosInMs();
     }
 
     public virtual int SetCursorPosInMs(int lCursorTime)
@@ -673,8 +662,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetCursorPosInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetCursorPosInMs(lCursorTime);
-      return retVal;
+      return this.ocx.SetCursorPosInMs(lCursorTime);
     }
 
     public virtual int SetBufferLenInMs(int millisecond)
@@ -682,8 +670,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetBufferLenInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetBufferLenInMs(millisecond);
-      return retVal;
+      return this.ocx.SetBufferLenInMs(millisecond);
     }
 
     public virtual int GetBufferLenInMs()
@@ -691,8 +678,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetBufferLenInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetBufferLenInMs();
-      return retVal;
+      return this.ocx.GetBufferLenInMs();
     }
 
     /// <summary>
@@ -704,8 +690,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetParam", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetParam(ref pParamNameVAT, ref pParamValueVAT);
-      return retVal;
+      return this.ocx.SetParam(ref pParamNameVAT, ref pParamValueVAT);
     }
 
     /// <summary>
@@ -717,8 +702,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetParam", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetParam(ref pParamNameVAT, ref pParamValueVATToWrite, ref pParamValueVATToWriteLength);
-      return retVal;
+      return this.ocx.GetParam(ref pParamNameVAT, ref pParamValueVATToWrite, ref pParamValueVATToWriteLength);
     }
 
     public virtual int PlayWithFormat(string filename, int kind_index, int samplesPerSec, int bitsPerSample, int channels)
@@ -726,8 +710,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("PlayWithFormat", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.PlayWithFormat(filename, kind_index, samplesPerSec, bitsPerSample, channels);
-      return retVal;
+      return this.ocx.PlayWithFormat(filename, kind_index, samplesPerSec, bitsPerSample, channels);
     }
 
     /// <summary>
@@ -738,8 +721,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("RealTimePlay", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.RealTimePlay(ref pPlayParam);
-      return retVal;
+      return this.ocx.RealTimePlay(ref pPlayParam);
     }
 
     /// <summary>
@@ -751,8 +733,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("AppendPlayData", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.AppendPlayData(ref pDataPtr, nDataLength);
-      return retVal;
+      return this.ocx.AppendPlayData(ref pDataPtr, nDataLength);
     }
 
     public virtual int FinishAppendData()
@@ -760,8 +741,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("FinishAppendData", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.FinishAppendData();
-      return retVal;
+      return this.ocx.FinishAppendData();
     }
 
     /// <summary>
@@ -780,8 +760,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Clean", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Clean();
-      return retVal;
+      return this.ocx.Clean();
     }
 
     public virtual int OnStatusOfPlay()
@@ -789,8 +768,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("OnStatusOfPlay", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.OnStatusOfPlay();
-      return retVal;
+      return this.ocx.OnStatusOfPlay();
     }
 
     public virtual void BackToOrigionHeight()
@@ -810,8 +788,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetBufferData", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetBufferData(buffNo, ref buffData);
-      return retVal;
+      return this.ocx.GetBufferData(buffNo, ref buffData);
     }
 
     /// <summary>
@@ -822,8 +799,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetNewBufferData", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetNewBufferData(ref pBufData, bufLen);
-      return retVal;
+      return this.ocx.SetNewBufferData(ref pBufData, bufLen);
     }
 
     public virtual void SetBufferData(ref sbyte pBufData, int nBufLen)
@@ -850,8 +826,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("ZoomAll", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.ZoomAll();
-      return retVal;
+      return this.ocx.ZoomAll();
     }
 
     /// <summary>
@@ -938,8 +913,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SelectMicphone", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SelectMicphone();
-      return retVal;
+      return this.ocx.SelectMicphone();
     }
 
     public virtual int GetRecData(int buffNo, ref Object buffData)
@@ -947,8 +921,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetRecData", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetRecData(buffNo, ref buffData);
-      return retVal;
+      return this.ocx.GetRecData(buffNo, ref buffData);
     }
 
     /// <summary>
@@ -967,8 +940,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("IsCanPlay", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.IsCanPlay();
-      return retVal;
+      return this.ocx.IsCanPlay();
     }
 
     public virtual int IsCanRecord()
@@ -976,8 +948,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("IsCanRecord", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.IsCanRecord();
-      return retVal;
+      return this.ocx.IsCanRecord();
     }
 
     public virtual int GetMixerDevNum()
@@ -985,8 +956,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetMixerDevNum", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetMixerDevNum();
-      return retVal;
+      return this.ocx.GetMixerDevNum();
     }
 
     public virtual string GetSoundCardInfo()
@@ -994,8 +964,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetSoundCardInfo", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      string retVal =  this.ocx.GetSoundCardInfo();
-      return retVal;
+      return this.ocx.GetSoundCardInfo();
     }
 
     public virtual int GetRecBufferSize()
@@ -1003,8 +972,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetRecBufferSize", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetRecBufferSize();
-      return retVal;
+      return this.ocx.GetRecBufferSize();
     }
 
     /// <summary>
@@ -1015,8 +983,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("UniteWaveFile", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.UniteWaveFile(file1, file2, outFile);
-      return retVal;
+      return this.ocx.UniteWaveFile(file1, file2, outFile);
     }
 
     public virtual int PauseRecorder()
@@ -1024,8 +991,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("PauseRecorder", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.PauseRecorder();
-      return retVal;
+      return this.ocx.PauseRecorder();
     }
 
     public virtual int GetCutoffSampleNum(int nBuffNum)
@@ -1033,8 +999,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetCutoffSampleNum", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetCutoffSampleNum(nBuffNum);
-      return retVal;
+      return this.ocx.GetCutoffSampleNum(nBuffNum);
     }
 
     public virtual int InsertSilence(int lPosTime, int lLength)
@@ -1042,8 +1007,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("InsertSilence", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.InsertSilence(lPosTime, lLength);
-      return retVal;
+      return this.ocx.InsertSilence(lPosTime, lLength);
     }
 
     public virtual int ZoomInMs(int lStartTime, int lEndTime)
@@ -1051,8 +1015,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("ZoomInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.ZoomInMs(lStartTime, lEndTime);
-      return retVal;
+      return this.ocx.ZoomInMs(lStartTime, lEndTime);
     }
 
     public virtual int GetStartPosInMs()
@@ -1060,8 +1023,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetStartPosInMs", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetStartPosInMs();
-      return retVal;
+      return this.ocx.GetStartPosInMs();
     }
 
     public virtual int GetStartShowPos()
@@ -1069,8 +1031,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetStartShowPos", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetStartShowPos();
-      return retVal;
+      return this.ocx.GetStartShowPos();
     }
 
     public virtual int GetEndShowPos()
@@ -1078,8 +1039,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetEndShowPos", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetEndShowPos();
-      return retVal;
+      return this.ocx.GetEndShowPos();
     }
 
     public virtual int Play()
@@ -1087,8 +1047,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Play", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Play();
-      return retVal;
+      return this.ocx.Play();
     }
 
     public virtual int StopPlay()
@@ -1096,8 +1055,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("StopPlay", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.StopPlay();
-      return retVal;
+      return this.ocx.StopPlay();
     }
 
     /// <summary>
@@ -1109,8 +1067,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Cut", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Cut(lStartTime, lEndTime, ref plBuffSize, ref pBuffVAT);
-      return retVal;
+      return this.ocx.Cut(lStartTime, lEndTime, ref plBuffSize, ref pBuffVAT);
     }
 
     /// <summary>
@@ -1121,8 +1078,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Copy", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Copy(lStartTime, lEndTime, ref plBuffSize, ref pBuffVAT);
-      return retVal;
+      return this.ocx.Copy(lStartTime, lEndTime, ref plBuffSize, ref pBuffVAT);
     }
 
     /// <summary>
@@ -1133,8 +1089,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Paste", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Paste(lPosTime, lBuffSize, ref pBuffVAT);
-      return retVal;
+      return this.ocx.Paste(lPosTime, lBuffSize, ref pBuffVAT);
     }
 
     public virtual int Undo()
@@ -1142,8 +1097,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Undo", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Undo();
-      return retVal;
+      return this.ocx.Undo();
     }
 
     public virtual int Redo()
@@ -1151,8 +1105,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Redo", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Redo();
-      return retVal;
+      return this.ocx.Redo();
     }
 
     /// <summary>
@@ -1164,8 +1117,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Close", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Close();
-      return retVal;
+      return this.ocx.Close();
     }
 
     /// <summary>
@@ -1177,8 +1129,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetWavHeader", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetWavHeader(ref pWaveHeader);
-      return retVal;
+      return this.ocx.GetWavHeader(ref pWaveHeader);
     }
 
     public virtual int CopyToClipboard()
@@ -1186,8 +1137,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("CopyToClipboard", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.CopyToClipboard();
-      return retVal;
+      return this.ocx.CopyToClipboard();
     }
 
     public virtual int PasteFromClipboard()
@@ -1195,8 +1145,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("PasteFromClipboard", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.PasteFromClipboard();
-      return retVal;
+      return this.ocx.PasteFromClipboard();
     }
 
     public virtual int SetSelectRange(int lStartPos, int lEndPos)
@@ -1204,8 +1153,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetSelectRange", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetSelectRange(lStartPos, lEndPos);
-      return retVal;
+      return this.ocx.SetSelectRange(lStartPos, lEndPos);
     }
 
     public virtual int SetShowRange(int lStart, int lEnd)
@@ -1213,8 +1161,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetShowRange", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetShowRange(lStart, lEnd);
-      return retVal;
+      return this.ocx.SetShowRange(lStart, lEnd);
     }
 
     public virtual int SetSelectStart(int lStart)
@@ -1222,8 +1169,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetSelectStart", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetSelectStart(lStart);
-      return retVal;
+      return this.ocx.SetSelectStart(lStart);
     }
 
     public virtual int SetSelectEnd(int lEnd)
@@ -1231,8 +1177,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetSelectEnd", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetSelectEnd(lEnd);
-      return retVal;
+      return this.ocx.SetSelectEnd(lEnd);
     }
 
     public virtual int SetShowStart(int lStart)
@@ -1240,8 +1185,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetShowStart", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetShowStart(lStart);
-      return retVal;
+      return this.ocx.SetShowStart(lStart);
     }
 
     public virtual int SetShowEnd(int lEnd)
@@ -1249,8 +1193,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetShowEnd", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetShowEnd(lEnd);
-      return retVal;
+      return this.ocx.SetShowEnd(lEnd);
     }
 
     public virtual int PlayRange(int lStart, int lEnd)
@@ -1258,8 +1201,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("PlayRange", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.PlayRange(lStart, lEnd);
-      return retVal;
+      return this.ocx.PlayRange(lStart, lEnd);
     }
 
     public virtual int GetCursorPos()
@@ -1267,8 +1209,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetCursorPos", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetCursorPos();
-      return retVal;
+      return this.ocx.GetCursorPos();
     }
 
     public virtual int SetCursorPos(int lCursorPos)
@@ -1276,8 +1217,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SetCursorPos", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SetCursorPos(lCursorPos);
-      return retVal;
+      return this.ocx.SetCursorPos(lCursorPos);
     }
 
     public virtual int PausePlay()
@@ -1285,8 +1225,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("PausePlay", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.PausePlay();
-      return retVal;
+      return this.ocx.PausePlay();
     }
 
     public virtual int ResumePlay()
@@ -1294,8 +1233,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("ResumePlay", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.ResumePlay();
-      return retVal;
+      return this.ocx.ResumePlay();
     }
 
     public virtual int Delete(int lStartTime, int lEndTime)
@@ -1303,8 +1241,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Delete", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Delete(lStartTime, lEndTime);
-      return retVal;
+      return this.ocx.Delete(lStartTime, lEndTime);
     }
 
     public virtual float GetStartValidPercent()
@@ -1312,10 +1249,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetStartValidPercent", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      // The explicit cast keeps this wrapper's return type float whatever numeric type the interop
-      // method reports.
-      float retVal = (float)this.ocx.GetStartValidPercent();
-      return retVal;
+      return this.ocx.GetStartValidPercent();
     }
 
     public virtual float GetEndValidPercent()
@@ -1323,8 +1257,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetEndValidPercent", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      float retVal = (float)this.ocx.GetEndValidPercent();
-      return retVal;
+      return this.ocx.GetEndValidPercent();
     }
 
     /// <summary>
@@ -1335,8 +1268,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Recorder", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Recorder();
-      return retVal;
+      return this.ocx.Recorder();
     }
 
     public virtual int StopRecord()
@@ -1344,8 +1276,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("StopRecord", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.StopRecord();
-      return retVal;
+      return this.ocx.StopRecord();
     }
 
     /// <summary>
@@ -1356,8 +1287,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("ChangeToMp3", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.ChangeToMp3(szMp3FileName);
-      return retVal;
+      return this.ocx.ChangeToMp3(szMp3FileName);
     }
 
     public virtual int VZoomIn()
@@ -1365,8 +1295,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("VZoomIn", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.VZoomIn();
-      return retVal;
+      return this.ocx.VZoomIn();
     }
 
     public virtual int VZoomOut()
@@ -1374,8 +1303,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("VZoomOut", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.VZoomOut();
-      return retVal;
+      return this.ocx.VZoomOut();
     }
 
     /// <summary>
@@ -1387,8 +1315,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("OpenFile", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.OpenFile(szWavFileName);
-      return retVal;
+      return this.ocx.OpenFile(szWavFileName);
     }
 
     public virtual int SaveFile(string szWavFileName)
@@ -1396,8 +1323,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("SaveFile", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.SaveFile(szWavFileName);
-      return retVal;
+      return this.ocx.SaveFile(szWavFileName);
     }
 
     /// <summary>
@@ -1409,8 +1335,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetWavData", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetWavData(lDataPosition, lDataSize, ref pDataBuffer);
-      return retVal;
+      return this.ocx.GetWavData(lDataPosition, lDataSize, ref pDataBuffer);
     }
 
     public virtual int ZoomIn()
@@ -1418,8 +1343,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("ZoomIn", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.ZoomIn();
-      return retVal;
+      return this.ocx.ZoomIn();
     }
 
     public virtual int ZoomOut()
@@ -1427,8 +1351,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("ZoomOut", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.ZoomOut();
-      return retVal;
+      return this.ocx.ZoomOut();
     }
 
     /// <summary>
@@ -1439,8 +1362,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("Zoom", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.Zoom(lStartPos, lEndPos);
-      return retVal;
+      return this.ocx.Zoom(lStartPos, lEndPos);
     }
 
     public virtual int GetStartPos()
@@ -1448,8 +1370,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetStartPos", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetStartPos();
-      return retVal;
+      return this.ocx.GetStartPos();
     }
 
     public virtual int GetEndPos()
@@ -1457,8 +1378,7 @@ namespace AxIAUDIOX2Lib
       if ((this.ocx == null)) {
         throw new AxHost.InvalidActiveXStateException("GetEndPos", AxHost.ActiveXInvokeKind.MethodInvoke);
       }
-      int retVal =  this.ocx.GetEndPos();
-      return retVal;
+      return this.ocx.GetEndPos();
     }
 
     /// <summary>

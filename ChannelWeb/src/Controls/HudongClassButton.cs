@@ -14,7 +14,7 @@ namespace ChannelWeb.Controls
         public delegate void DisableEventHandler();
 
         private Panel pnlFeaturePic;
-        private string _test;
+        private string _text;
         private string _tag;
         Rectangle _bounds = new Rectangle();
         private static List<Bitmap> _images;
@@ -24,10 +24,10 @@ namespace ChannelWeb.Controls
         /// </summary>
         private bool _enabled = false;
 
-        public string DisplayTest
+        public string DisplayText
         {
-            get { return _test; }
-            set { _test = value; }
+            get { return _text; }
+            set { _text = value; }
         }
         public string Tag
         {
@@ -106,31 +106,31 @@ namespace ChannelWeb.Controls
         void HudongClassButton_Enable()
         {
             this.pnlFeaturePic.CreateGraphics().DrawImage(_images[1], _bounds);
-            this.pnlFeaturePic.CreateGraphics().DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
+            this.pnlFeaturePic.CreateGraphics().DrawString(DisplayText, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
 
             // Removed first, so that enabling again does not add the handlers twice.
-            this.MouseLeave -= new EventHandler(ImageButton_MouseLeave);
-            this.pnlFeaturePic.MouseEnter -= new EventHandler(PicBoxFeatureIcon_MouseEnter);
-            this.pnlFeaturePic.MouseLeave -= new EventHandler(PicBoxFeatureIcon_MouseLeave);
-            this.pnlFeaturePic.MouseDown -= new MouseEventHandler(PicBoxFeatureIcon_MouseDown);
+            this.MouseLeave -= new EventHandler(HudongClassButton_MouseLeave);
+            this.pnlFeaturePic.MouseEnter -= new EventHandler(pnlFeaturePic_MouseEnter);
+            this.pnlFeaturePic.MouseLeave -= new EventHandler(pnlFeaturePic_MouseLeave);
+            this.pnlFeaturePic.MouseDown -= new MouseEventHandler(pnlFeaturePic_MouseDown);
             this.pnlFeaturePic.Cursor = Cursors.Hand;
-            this.MouseLeave += new EventHandler(ImageButton_MouseLeave);
-            this.pnlFeaturePic.MouseEnter += new EventHandler(PicBoxFeatureIcon_MouseEnter);
-            this.pnlFeaturePic.MouseLeave += new EventHandler(PicBoxFeatureIcon_MouseLeave);
-            this.pnlFeaturePic.MouseDown += new MouseEventHandler(PicBoxFeatureIcon_MouseDown);
+            this.MouseLeave += new EventHandler(HudongClassButton_MouseLeave);
+            this.pnlFeaturePic.MouseEnter += new EventHandler(pnlFeaturePic_MouseEnter);
+            this.pnlFeaturePic.MouseLeave += new EventHandler(pnlFeaturePic_MouseLeave);
+            this.pnlFeaturePic.MouseDown += new MouseEventHandler(pnlFeaturePic_MouseDown);
         }
         void HudongClassButton_Disable()
         {
             this.pnlFeaturePic.CreateGraphics().DrawImage(_images[2], _bounds);
-            this.pnlFeaturePic.CreateGraphics().DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Gray, _bounds.X + 10, _bounds.Y + 7);
+            this.pnlFeaturePic.CreateGraphics().DrawString(DisplayText, this.pnlFeaturePic.Font, Brushes.Gray, _bounds.X + 10, _bounds.Y + 7);
 
-            this.MouseLeave -= new EventHandler(ImageButton_MouseLeave);
+            this.MouseLeave -= new EventHandler(HudongClassButton_MouseLeave);
             this.pnlFeaturePic.Cursor = Cursors.Default;
-            this.pnlFeaturePic.MouseEnter -= new EventHandler(PicBoxFeatureIcon_MouseEnter);
-            this.pnlFeaturePic.MouseLeave -= new EventHandler(PicBoxFeatureIcon_MouseLeave);
-            this.pnlFeaturePic.MouseDown -= new MouseEventHandler(PicBoxFeatureIcon_MouseDown);
+            this.pnlFeaturePic.MouseEnter -= new EventHandler(pnlFeaturePic_MouseEnter);
+            this.pnlFeaturePic.MouseLeave -= new EventHandler(pnlFeaturePic_MouseLeave);
+            this.pnlFeaturePic.MouseDown -= new MouseEventHandler(pnlFeaturePic_MouseDown);
         }
-        void ImageButton_MouseLeave(object sender, EventArgs e)
+        void HudongClassButton_MouseLeave(object sender, EventArgs e)
         {
             if (_enabled)
             {
@@ -138,11 +138,11 @@ namespace ChannelWeb.Controls
                 using (Graphics g = this.pnlFeaturePic.CreateGraphics())
                 {
                     g.DrawImage(_images[1], _bounds);
-                    g.DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
+                    g.DrawString(DisplayText, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
                 }
             }
         }
-        void PicBoxFeatureIcon_MouseEnter(object sender, EventArgs e)
+        void pnlFeaturePic_MouseEnter(object sender, EventArgs e)
         {
             if (_enabled)
             {
@@ -150,26 +150,26 @@ namespace ChannelWeb.Controls
                 using (Graphics g = this.pnlFeaturePic.CreateGraphics())
                 {
                     g.DrawImage(_images[0], _bounds);
-                    g.DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.White, _bounds.X + 10, _bounds.Y + 7);
+                    g.DrawString(DisplayText, this.pnlFeaturePic.Font, Brushes.White, _bounds.X + 10, _bounds.Y + 7);
                 }
             }
         }
-        void PicBoxFeatureIcon_MouseDown(object sender, MouseEventArgs e)
+        void pnlFeaturePic_MouseDown(object sender, MouseEventArgs e)
         {
             if (_enabled)
             {
                 this.pnlFeaturePic.CreateGraphics().DrawImage(_images[0], _bounds);
-                this.pnlFeaturePic.CreateGraphics().DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.White, _bounds.X + 10, _bounds.Y + 7);
+                this.pnlFeaturePic.CreateGraphics().DrawString(DisplayText, this.pnlFeaturePic.Font, Brushes.White, _bounds.X + 10, _bounds.Y + 7);
             }
         }
-        void PicBoxFeatureIcon_MouseLeave(object sender, EventArgs e)
+        void pnlFeaturePic_MouseLeave(object sender, EventArgs e)
         {
             if (_enabled)
             {
                 using (Graphics g = this.pnlFeaturePic.CreateGraphics())
                 {
                     g.DrawImage(_images[1], _bounds);
-                    g.DrawString(DisplayTest, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
+                    g.DrawString(DisplayText, this.pnlFeaturePic.Font, Brushes.Black, _bounds.X + 10, _bounds.Y + 7);
                 }
             }
         }
@@ -186,7 +186,7 @@ namespace ChannelWeb.Controls
             else
                 e.Graphics.DrawImage(_images[2], _bounds);
 
-            e.Graphics.DrawString(DisplayTest, this.pnlFeaturePic.Font, _enabled ? Brushes.Black : Brushes.Gray, _bounds.X + 10, _bounds.Y + 7);
+            e.Graphics.DrawString(DisplayText, this.pnlFeaturePic.Font, _enabled ? Brushes.Black : Brushes.Gray, _bounds.X + 10, _bounds.Y + 7);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace ChannelWeb.Controls
         public delegate void EnableEventHandler();
         public delegate void DisableEventHandler();
         public PictureBox PicBoxFeatureIcon;
-        private string _test;
+        private string _text;
         private string _tag;
 
         /// <summary>
@@ -24,10 +24,10 @@ namespace ChannelWeb.Controls
             get { return _themeName; }
             set { _themeName = value; }
         }
-        public string DisplayTest
+        public string DisplayText
         {
-            get { return _test; }
-            set { _test = value; }
+            get { return _text; }
+            set { _text = value; }
         }
         public string Tag
         {

@@ -47,7 +47,8 @@ namespace ChannelWeb.Controls
             // 
             this.pnlBottom.BackColor = System.Drawing.Color.White;
             this.pnlBottom.Controls.Add(this.pnlIcons);
-            this.pnlBottom.Dock = System.Windows.Forms.DockStyle.Bottom;            this.pnlBottom.Location = new System.Drawing.Point(0, 624);
+            this.pnlBottom.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.pnlBottom.Location = new System.Drawing.Point(0, 624);
             this.pnlBottom.Name = "pnlBottom";
             this.pnlBottom.Size = new System.Drawing.Size(780, 54);
             this.pnlBottom.TabIndex = 2;

@@ -308,7 +308,7 @@ namespace ChannelWeb
             if (this._lessionStudyBrowser != null)
             {
                 this._lessionStudyUri = base._director.ConfigMan.GetStringByKey("lessionStudyPage", "host");
-                this._lessionStudyBrowser.Navigate(string.Format("{0}?unitID={1}&randid={2}", this._lessionStudyUri, Constants.CurrentUnitId, this.randUtil.Next(0x2710, 0x1869f)));
+                this._lessionStudyBrowser.Navigate(string.Format("{0}?unitID={1}&randid={2}", this._lessionStudyUri, Constants.CurrentUnitId, this.randUtil.Next(10000, 99999)));
             }
         }
 
@@ -318,7 +318,7 @@ namespace ChannelWeb
             this._studyControl = (HuDongClassControl)this._displayControl;
             this._studyControl.pnlIcons.Size = new Size(100 * this._viewers.Count, this._studyControl.pnlTop.Height);
             this._themeName = this._studyControl.ParentForm.GetType().GetProperty("ThemeName").GetValue(this._studyControl.ParentForm, null).ToString();
-            this._studyControl.BackgroundImage = (Image)new ThemeEngine(this._studyControl, this._themeName).GetHudongControlImg()[0];
+            this._studyControl.BackgroundImage = new ThemeEngine(this._studyControl, this._themeName).GetHudongControlImg()[0];
             int x = 0;
             int y = 2;
             foreach (KeyValuePair<string, IViewer> pair in base._viewers)
@@ -328,7 +328,7 @@ namespace ChannelWeb
                     HudongClassButton control = new HudongClassButton(this._themeName);
                     control.Location = new Point(x, y);
                     control.Name = string.Format("btn{0}", pair.Key);
-                    control.DisplayTest = pair.Value.DisplayName;
+                    control.DisplayText = pair.Value.DisplayName;
                     control.Tag = pair.Key;
                     control.Anchor = AnchorStyles.Left;
                     this._studyControl.pnlIcons.Controls.Add(control);
@@ -372,9 +372,8 @@ namespace ChannelWeb
             model.HistoryId = historyId;
             model.UserName = Constants.UserName;
             string[] strArray = JsonConvert.DeserializeObject<string[]>(pathJson);
-            foreach (string str in strArray)
+            foreach (string path in strArray)
             {
-                string path = str;
                 DirectoryInfo folder = new DirectoryInfo(path);
                 FileInfo[] files = folder.GetFiles("*.*", SearchOption.AllDirectories);
                 Dictionary<string, FileItem> dictionary = new Dictionary<string, FileItem>();

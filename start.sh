@@ -4,7 +4,7 @@
 # ${ALLATRO_DATA:-/tmp/allatro}).
 #   bash start.sh shell          the lesson shell, from 011_allatroShell/bin/Debug
 #   bash start.sh pointread [BOOKFOLDER HOSTWINDOW HISTORYID HOSTTYPE]
-#                                the click-read reader, from 003_PointRead/bin/Debug, on its sample book
+#                                the click-read reader, from PointRead/bin/Debug, on its sample book
 #                                (no arguments: the first 英语 book; e.g. B1001book 0 5 g2elpwan)
 # Where there is no display: xvfb-run -a bash start.sh shell
 set -euo pipefail
@@ -20,12 +20,12 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/8765) 2>/dev/null; then
 fi
 # The sample book as the download the shell offers when a unit's book is missing.
 mkdir -p "$data/www/books"
-[ -f "$data/www/books/B1001.zip" ] || (cd "003_PointRead/resource/books/英语" && python3 -m zipfile -c "$data/www/books/B1001.zip" B1001)
+[ -f "$data/www/books/B1001.zip" ] || (cd "PointRead/resource/books/英语" && python3 -m zipfile -c "$data/www/books/B1001.zip" B1001)
 case "${1:-shell}" in
   shell) cd 011_allatroShell/bin/Debug && exec mono allatro.Shell.exe ;;
   pointread)
     shift
-    cd 003_PointRead/bin/Debug
+    cd PointRead/bin/Debug
     mono PointRead.exe "$@" &
     reader=$!
     # The reader opens off-screen for its host to embed; as the host would, move it onto the screen.

@@ -31,7 +31,7 @@ namespace Tests
             typeof(FrmMain).Assembly.GetType("PointRead.Program").GetField("GlobalVar").SetValue(null, new GlobalVariables());
             typeof(FrmMain).GetField("_recordId", Any).SetValue(null, string.Empty);
             reader = new FrmMain("T1book", history, server.Url("userData"));
-            reader.ImageRootPath = Path.Combine(Helper.BinDir, "..", "..", "..", "003_PointRead", "Images") + Path.DirectorySeparatorChar;
+            reader.ImageRootPath = Path.Combine(Helper.BinDir, "..", "..", "..", "PointRead", "Images") + Path.DirectorySeparatorChar;
             reader.Show();
         }
 
@@ -80,11 +80,11 @@ namespace Tests
         [Fact]
         public void NextAndPreviousTurnThroughTheBookAcrossUnits()
         {
-            Call("imageButton1_Click", null, EventArgs.Empty);
+            Call("btnNextPage_Click", null, EventArgs.Empty);
             Assert.Equal("3,4", Spread);
-            Call("imageButton1_Click", null, EventArgs.Empty);
+            Call("btnNextPage_Click", null, EventArgs.Empty);
             Assert.Equal("4,5", Spread);
-            Call("imageButton1_Click", null, EventArgs.Empty);
+            Call("btnNextPage_Click", null, EventArgs.Empty);
             Assert.Equal("4,5", Spread);
             Call("bnPreviousPage_Click_1", null, EventArgs.Empty);
             Assert.Equal("2,3", Spread);
@@ -92,8 +92,8 @@ namespace Tests
             Assert.Equal("1,2", Spread);
             Assert.Equal(202, Right.PictureBox.Image.Width);
 
-            Call("imageButton1_Click", null, EventArgs.Empty);
-            Call("imageButton1_Click", null, EventArgs.Empty);
+            Call("btnNextPage_Click", null, EventArgs.Empty);
+            Call("btnNextPage_Click", null, EventArgs.Empty);
             Call("bnPreviousPage_Click_1", null, EventArgs.Empty);
             Assert.Equal("2,3", Spread);
             Call("bnPreviousPage_Click", null, EventArgs.Empty);
@@ -115,7 +115,7 @@ namespace Tests
             Assert.Equal(WMPLib.WMPPlayState.wmppsStopped, Field<AxWMPLib.AxWindowsMediaPlayer>("axWindowsMediaPlayer1").playState);
             Assert.Null(Record());
 
-            Call("imageButton1_Click", null, EventArgs.Empty);
+            Call("btnNextPage_Click", null, EventArgs.Empty);
             Click(Left, 50, 50);
             JObject record = Record();
             Assert.Equal("PointRead", (string)record["moduleType"]);
@@ -220,7 +220,7 @@ namespace Tests
     /// <summary>PointRead.exe started as a program, from its own build folder with its sample book.</summary>
     public class PointReadProgramTests : IDisposable
     {
-        private static readonly string Folder = Path.GetFullPath(Path.Combine(Helper.BinDir, "..", "..", "..", "003_PointRead", "bin", "Debug"));
+        private static readonly string Folder = Path.GetFullPath(Path.Combine(Helper.BinDir, "..", "..", "..", "PointRead", "bin", "Debug"));
         private static readonly string LogFile = Path.Combine(Folder, "..", "log", "PointRead.log");
 
         private static Process Start(string args)

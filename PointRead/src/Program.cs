@@ -14,8 +14,8 @@ namespace PointRead
 
         private static FrmMain frmMain = null;
         private static int wmUser = 0x0400;
-        private static int wmPointReadHasStarted = (int)(wmUser + 304);
-        private static int wmPointReadClosed = (int)(wmUser + 306);
+        private static int wmPointReadHasStarted = wmUser + 304;
+        private static int wmPointReadClosed = wmUser + 306;
 
         [DllImport("user32.dll")]
         public static extern int SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
@@ -85,10 +85,9 @@ namespace PointRead
             finally
             {
                 Logger.Log.Close();
-                Process p = Process.GetCurrentProcess();
                 // Killing the process ends any foreground threads still running after the form
                 // closes or startup fails.
-                p.Kill();
+                Process.GetCurrentProcess().Kill();
             }
 
 

@@ -143,7 +143,7 @@ namespace PointRead
         /// whichever way the edge runs; an odd count means inside. Horizontal edges are skipped,
         /// which also avoids dividing by zero.
         /// </summary>
-        public static bool PointInFeaces(System.Drawing.Point pnt, System.Drawing.Point[] pntlist)
+        public static bool PointInPolygon(System.Drawing.Point pnt, System.Drawing.Point[] pntlist)
         {
             if (pntlist == null)
             {
@@ -168,7 +168,7 @@ namespace PointRead
                 count++;
             }
 
-            return (count % 2 > 0) ? true : false;
+            return count % 2 > 0;
         }
 
         /// <summary>

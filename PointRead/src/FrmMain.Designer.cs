@@ -232,7 +232,7 @@ namespace PointRead
             this.btnNextPage.TabIndex = 5;
             this.btnNextPage.UpAndFocusedImage = ((System.Drawing.Image)(resources.GetObject("btnNextPage.UpAndFocusedImage")));
             this.btnNextPage.UpImage = ((System.Drawing.Image)(resources.GetObject("btnNextPage.UpImage")));
-            this.btnNextPage.Click += new System.EventHandler(this.imageButton1_Click);
+            this.btnNextPage.Click += new System.EventHandler(this.btnNextPage_Click);
             // 
             // bnPreviousPage
             // 

@@ -581,11 +581,11 @@ namespace PointRead
         private void btnSelectBook_Click(object sender, EventArgs e)
         {
             FrmSelectUnits frmSelectUnits = new FrmSelectUnits(currentBook, null, currentUnit);
-            frmSelectUnits.OnSelectedUnit += new SelectedUnitDelegate(frmSelectBook_OnSelectedBook);
+            frmSelectUnits.OnSelectedUnit += new SelectedUnitDelegate(frmSelectUnits_OnSelectedUnit);
             frmSelectUnits.Show(this);
         }
 
-        private void frmSelectBook_OnSelectedBook(Page left, Page right)
+        private void frmSelectUnits_OnSelectedUnit(Page left, Page right)
         {
             if (right != null)
             {
@@ -795,7 +795,6 @@ namespace PointRead
             double zoomR = Math.Min((double)ctrlLeftBookPicBox.Width / (double)ctrlLeftBookPicBox.PictureBox.Image.Width
                 , (double)ctrlLeftBookPicBox.Height / (double)ctrlLeftBookPicBox.PictureBox.Image.Height);
             double zoomHeight = ctrlLeftBookPicBox.PictureBox.Image.Height * zoomR;
-            var henge = ctrlLeftBookPicBox.Location.Y;
             plMiddleBook.Location = new System.Drawing.Point(plMiddleBook.Location.X, ctrlLeftBookPicBox.Location.Y + (ctrlLeftBookPicBox.Height - (int)Math.Floor(zoomHeight)) / 2);
             plMiddleBook.Height = (int)Math.Floor(zoomHeight) + 1;
         }
@@ -848,7 +847,7 @@ namespace PointRead
             }
         }
 
-        private void imageButton1_Click(object sender, EventArgs e)
+        private void btnNextPage_Click(object sender, EventArgs e)
         {
             var pages = NextPages;
 
@@ -888,12 +887,12 @@ namespace PointRead
             // the picker closes.
             btnSelectBook.IsEnabled = false;
             FrmSelectUnits frmSelectUnits = new FrmSelectUnits(currentBook, null, currentUnit);
-            frmSelectUnits.OnSelectedUnit += new SelectedUnitDelegate(frmSelectBook_OnSelectedBook);
-            frmSelectUnits.Closed += frmSelectBooks_Closed;
+            frmSelectUnits.OnSelectedUnit += new SelectedUnitDelegate(frmSelectUnits_OnSelectedUnit);
+            frmSelectUnits.Closed += frmSelectUnits_Closed;
             frmSelectUnits.Show(this);
         }
 
-        void frmSelectBooks_Closed(object sender, EventArgs e)
+        void frmSelectUnits_Closed(object sender, EventArgs e)
         {
             btnSelectBook.IsEnabled = true;
         }
@@ -923,13 +922,13 @@ namespace PointRead
         private void btnSelectUnits_Click(object sender, EventArgs e)
         {
             btnSelectBook.IsEnabled = false;
-            FrmSelectBook frmSelectUnits = new FrmSelectBook(_AllBookResource, currentBook);
-            frmSelectUnits.OnSelectedBook += new SelectedBookDelegate(frmSelectBook_OnSelectedBook);
-            frmSelectUnits.Closed += frmSelectUnit_Closed;
-            frmSelectUnits.ShowDialog(this);
+            FrmSelectBook frmSelectBook = new FrmSelectBook(_AllBookResource, currentBook);
+            frmSelectBook.OnSelectedBook += new SelectedBookDelegate(frmSelectBook_OnSelectedBook);
+            frmSelectBook.Closed += frmSelectBook_Closed;
+            frmSelectBook.ShowDialog(this);
         }
 
-        void frmSelectUnit_Closed(object sender, EventArgs e)
+        void frmSelectBook_Closed(object sender, EventArgs e)
         {
             btnSelectBook.IsEnabled = true;
         }
@@ -1036,11 +1035,11 @@ namespace PointRead
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == (int)PointReadMessage.WMStopPlayer)
+            if (m.Msg == PointReadMessage.WMStopPlayer)
             {
                 axWindowsMediaPlayer1.Ctlcontrols.stop();
             }
-            if (m.Msg == (int)PointReadMessage.WMPostStudyRecord)
+            if (m.Msg == PointReadMessage.WMPostStudyRecord)
             {
                 PostStudyRecord();
             }
@@ -1082,7 +1081,6 @@ namespace PointRead
                 // The score is the number of distinct hot areas heard.
                 int score = _hasClickedTCRID.Count;
                 Hashtable paramList = new Hashtable();
-                string postUrl = _postUrl;
                 IDictionary<string, string> urlParms = new Dictionary<string, string>();
                 urlParms.Add("historyID", _historyId);
                 urlParms.Add("moduleType", "PointRead");
@@ -1090,7 +1088,7 @@ namespace PointRead
                 urlParms.Add("scores", score.ToString());
                 urlParms.Add("detailRecordID", "0");
 
-                paramList["postUrl"] = postUrl;
+                paramList["postUrl"] = _postUrl;
                 paramList["urlParms"] = urlParms;
                 // The first post runs on the calling thread, so _recordId is filled before the
                 // next choice between add and update. Each update runs on a new thread, and
@@ -1098,7 +1096,7 @@ namespace PointRead
                 if (string.IsNullOrEmpty(_recordId))
                 {
                     urlParms.Add("datatype", "addStudyRecord");
-                    PostStudyRecordHandle(postUrl, urlParms);
+                    PostStudyRecordHandle(_postUrl, urlParms);
                 }
                 else
                 {
@@ -1143,8 +1141,8 @@ namespace PointRead
 
         private void PostStudyRecordHandle(string postUrl, IDictionary<string, string> urlParms)
         {
-            WebUtils weeb = new WebUtils();
-            string strContent = weeb.DoPost(postUrl, urlParms);
+            WebUtils webUtils = new WebUtils();
+            string strContent = webUtils.DoPost(postUrl, urlParms);
             // The response must be a JSON object. If the recordId key is missing, _recordId stays
             // unchanged.
             Hashtable paramList = JsonConvert.DeserializeObject<System.Collections.Hashtable>(strContent);

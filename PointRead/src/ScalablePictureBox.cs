@@ -87,7 +87,7 @@ namespace QAlbum
             foreach (HotArea hotArea in currentPage.HotAreas)
             {
                 System.Drawing.Point[] outline = Outline(hotArea);
-                bool inside = outline.Length == 2 ? Util.PointInRectangle(e.Location, outline) : Util.PointInFeaces(e.Location, outline);
+                bool inside = outline.Length == 2 ? Util.PointInRectangle(e.Location, outline) : Util.PointInPolygon(e.Location, outline);
                 if (inside)
                 {
                     if (OnHotAreaClicked != null) OnHotAreaClicked(currentPage, hotArea.TCRID);

@@ -175,7 +175,7 @@ namespace Tests
         public void ThreadWorkHandsItsArgumentsToTheWork()
         {
             object[] seen = null;
-            new Common.ThreadWork(args => seen = args, "a", 2).DoWorK();
+            new Common.ThreadWork(args => seen = args, "a", 2).DoWork();
             Assert.Equal(new object[] { "a", 2 }, seen);
         }
     }

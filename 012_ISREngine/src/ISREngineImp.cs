@@ -33,7 +33,7 @@ namespace ISREngine
                 this.threadProcess = threadProcess;
             }
 
-            public void DoWorK()
+            public void DoWork()
             {
                 this.threadProcess(this.threadProcessArgs);
             }

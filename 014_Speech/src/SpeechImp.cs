@@ -94,7 +94,7 @@ namespace Speech
 			/// <summary>
 			/// 线程执行体
 			/// </summary>
-			public void DoWorK()
+			public void DoWork()
 			{
 				threadProcess(threadProcessArgs);
 			}
@@ -484,7 +484,7 @@ namespace Speech
 				_audioEditor.Play();
 
 				_processThread = null;
-				_processThread = new Thread(new ThreadWork(new ThreadProcess(PlayProcess), fileLength).DoWorK);
+				_processThread = new Thread(new ThreadWork(new ThreadProcess(PlayProcess), fileLength).DoWork);
 				_processThread.Start();
 			}
 			catch (Exception e)
@@ -525,7 +525,7 @@ namespace Speech
 				_audioEditor.Play();
 
 				_processThread = null;
-				_processThread = new Thread(new ThreadWork(new ThreadProcess(PlayProcess), end - start).DoWorK);
+				_processThread = new Thread(new ThreadWork(new ThreadProcess(PlayProcess), end - start).DoWork);
 				_processThread.Start();
 			}
 			catch (Exception e)
@@ -584,7 +584,7 @@ namespace Speech
 				SetRecordFileFormat(SpeechFileFormat.SFFT_0816);
 				_audioEditor.Recorder();
 				_processThread = null;
-				_processThread = new Thread(new ThreadWork(new ThreadProcess(RecordProcess), recordLength).DoWorK);
+				_processThread = new Thread(new ThreadWork(new ThreadProcess(RecordProcess), recordLength).DoWork);
 				_processThread.Start();
 			}
 			catch (Exception e)
@@ -641,7 +641,7 @@ namespace Speech
 				SetRecordFileFormat(SpeechFileFormat.SFFT_1616);
 				_audioEditor.Recorder();
 				_processThread = null;
-				_processThread = new Thread(new ThreadWork(new ThreadProcess(SoundDeviceAutoTestProcess), recordLength).DoWorK);
+				_processThread = new Thread(new ThreadWork(new ThreadProcess(SoundDeviceAutoTestProcess), recordLength).DoWork);
 				_processThread.Start();
 			}
 			catch (Exception e)

@@ -154,8 +154,7 @@ namespace Common
         /// <returns></returns>
         public static Process[] FindProcess(string processName)
         {
-            Process[] processArrary = Process.GetProcessesByName(processName);
-            return processArrary;
+            return Process.GetProcessesByName(processName);
         }
 
         /// <summary>
@@ -323,8 +322,7 @@ namespace Common
             string str = string.Format(format, args);
             // Example: process 1234 on thread 5 gives "[Px04D2][Tx0005]". The hour is on a 24-hour
             // clock.
-            string retstr = string.Format("[{0}][INF][Px{1:X4}][Tx{2:X4}] {3}\r\n", DateTime.Now.ToString("yyyy/MM/dd-HH:mm:ss fff"), System.Diagnostics.Process.GetCurrentProcess().Id, Thread.CurrentThread.ManagedThreadId, str);
-            return retstr;
+            return string.Format("[{0}][INF][Px{1:X4}][Tx{2:X4}] {3}\r\n", DateTime.Now.ToString("yyyy/MM/dd-HH:mm:ss fff"), System.Diagnostics.Process.GetCurrentProcess().Id, Thread.CurrentThread.ManagedThreadId, str);
         }
 
         /// <summary>
@@ -426,10 +424,8 @@ namespace Common
 
         public static string base64Encode(string data)
         {
-            byte[] b = new byte[data.Length];
-            b = System.Text.Encoding.UTF8.GetBytes(data);
-            string encode = Convert.ToBase64String(b);
-            return encode;
+            byte[] b = System.Text.Encoding.UTF8.GetBytes(data);
+            return Convert.ToBase64String(b);
         }
 
         public static string base64Decode(string data)
@@ -441,8 +437,7 @@ namespace Common
             int charCount = utf8Decode.GetCharCount(todecode_byte, 0, todecode_byte.Length);
             char[] decoded_char = new char[charCount];
             utf8Decode.GetChars(todecode_byte, 0, todecode_byte.Length, decoded_char, 0);
-            string decode = new String(decoded_char);
-            return decode;
+            return new String(decoded_char);
         }
 
         /// <summary>
@@ -509,11 +504,11 @@ namespace Common
         /// <param name="lpWindowName">窗体的标题名</param> 
         public static void KillMessageBox(string lpWindowName)
         {
-            IntPtr ptr3 = CommonFunction.FindWindow(null, lpWindowName);
-            if (ptr3 != IntPtr.Zero)
+            IntPtr hWnd = CommonFunction.FindWindow(null, lpWindowName);
+            if (hWnd != IntPtr.Zero)
             {
                 // 0x10 is WM_CLOSE. SendMessage waits until the target window has handled it.
-                CommonFunction.SendMessage(ptr3, 0x10, 0, 0); //向提示窗口发送一个16（WM_CLOSE）消息
+                CommonFunction.SendMessage(hWnd, 0x10, 0, 0); //向提示窗口发送一个16（WM_CLOSE）消息
             }
         }
 
@@ -543,13 +538,13 @@ namespace Common
             string res = string.Empty;
             try
             {
-                int MaxLengHth = 0;
+                int MaxLength = 0;
                 foreach (string strLine in rtbTemp.Lines)
                 {
                     int strLineLength = GetStringLength(strLine);
-                    if (MaxLengHth < strLineLength)
+                    if (MaxLength < strLineLength)
                     {
-                        MaxLengHth = strLineLength;
+                        MaxLength = strLineLength;
                     }
                 }
 
@@ -562,7 +557,7 @@ namespace Common
                         continue;
                     }
                     int strLineLength = GetStringLength(strLine);
-                    string strAddLine = strLine + new string(' ', MaxLengHth - strLineLength);
+                    string strAddLine = strLine + new string(' ', MaxLength - strLineLength);
                     res = string.Format("{0}{1}\r\n", res, strAddLine);
                 }
                 // Removes the trailing CRLF added after the last line.

@@ -58,9 +58,8 @@ namespace Common
             STRINGBUFFER retVal;
             // Size 255 keeps the result and its terminator inside the 256-character buffer; a
             // missing key yields the null default, read back as an empty string after Trim.
-            int res = GetPrivateProfileString(Section, Key, null, out retVal, 255, this.path);
-            string value = retVal.szText;
-            return value.Trim();
+            GetPrivateProfileString(Section, Key, null, out retVal, 255, this.path);
+            return retVal.szText.Trim();
         }
     }
 }

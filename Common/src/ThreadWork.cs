@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Common
 {
     /// <summary>
-    /// Holds a callback and its arguments so a thread can start it through DoWorK, which takes no
+    /// Holds a callback and its arguments so a thread can start it through DoWork, which takes no
     /// parameters.
     /// </summary>
     public class ThreadWork
@@ -22,7 +22,7 @@ namespace Common
             this.threadProcess = threadProcess;
         }
 
-        public void DoWorK()
+        public void DoWork()
         {
             // The whole argument array is passed as one value; no check is made that threadProcess
             // is set.

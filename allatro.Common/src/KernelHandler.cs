@@ -104,10 +104,7 @@ namespace allatro.Common
             // take's files in place.
             if (File.Exists(wavPath))
             {
-                if (File.Exists(wavPath))
-                {
-                    File.Delete(wavPath);
-                }
+                File.Delete(wavPath);
             }
 
             //动态数据文件

@@ -132,7 +132,7 @@ namespace allatro.Common
             }
             // The first message registers the client window handle and message id, so _mainHandle
             // and _msgId must be set before Connect.
-            string connectText = BuildConnetMessage(_mainHandle, _msgId);
+            string connectText = BuildConnectMessage(_mainHandle, _msgId);
             if (SendMessage(connectText))
                 return true;
             else return false;
@@ -190,11 +190,9 @@ namespace allatro.Common
             {
                 return false;
             }
-            string buff = MessageText;
             // Strings are written as UTF-16, two bytes per character, so the byte count is Length
             // * 2.
-            StringBuilder lpBuffer = new StringBuilder(buff);
-            uint cbBytesWrite = 0;
+            StringBuilder lpBuffer = new StringBuilder(MessageText);
             uint lpNumberOfBytesWritten=0;
             var lpOverlapped = new NativeOverlapped();
             result = WriteFile(fileHandle, lpBuffer, (uint)lpBuffer.Length * 2, out lpNumberOfBytesWritten, ref lpOverlapped);
@@ -230,7 +228,7 @@ namespace allatro.Common
         /// <summary>
         /// 构建连接消息内容
         /// </summary>
-        private static string BuildConnetMessage(IntPtr mainHandle, int msgId)
+        private static string BuildConnectMessage(IntPtr mainHandle, int msgId)
         {
             ConnectInfo c = new ConnectInfo();
             c.CmdType = TKernelCmdType.Km_Connect;
@@ -255,7 +253,6 @@ namespace allatro.Common
             {
                 return false;
             }
-            Process p = new Process();
             string processName = Path.GetFileNameWithoutExtension(fileName);
             // An already running Kernel.exe with this process name is reused; the hidden flag then
             // has no effect.

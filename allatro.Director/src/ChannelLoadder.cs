@@ -79,7 +79,7 @@ namespace allatro.Director
                     viewer.Visible = bool.Parse(visible);
                     viewer.NeedRecord = bool.Parse(record);
 
-                    viewer.ChangeType = (ViewerChangeType)CommHandler.StrToEnum<ViewerChangeType>(changeType);
+                    viewer.ChangeType = CommHandler.StrToEnum<ViewerChangeType>(changeType);
                     list.Add(performer);
                 }
 

@@ -190,18 +190,18 @@ namespace allatro.Director
             }
 
             //Load initialize data by config file.
-            string appIndfr = _configMan.GetGlobalConfig("appIdentifier", "product", "g2elpwan");
+            string appIdentifier = _configMan.GetGlobalConfig("appIdentifier", "product", "g2elpwan");
 
-            Constants.AppIdentifier = appIndfr;
+            Constants.AppIdentifier = appIdentifier;
 
             // The comparison ignores case, so "g2elpwan" matches too. For any other identifier
             // ProductTitle keeps its previous value.
-            if (string.Equals(appIndfr, "G2elpwan", StringComparison.OrdinalIgnoreCase) == true)
+            if (string.Equals(appIdentifier, "G2elpwan", StringComparison.OrdinalIgnoreCase) == true)
             {
                 Constants.ProductTitle = _configMan.GetStringByKey("g2ProTitle", "product");
             }
 
-            if (string.Equals(appIndfr, "YDelpwan", StringComparison.OrdinalIgnoreCase) == true)
+            if (string.Equals(appIdentifier, "YDelpwan", StringComparison.OrdinalIgnoreCase) == true)
             {
                 Constants.ProductTitle = _configMan.GetStringByKey("ydProTitle", "product");
             }

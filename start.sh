@@ -2,7 +2,7 @@
 # Starts a program of the client from its app folder (after `bash build.sh`), with the server
 # stand-in answering on 127.0.0.1:8765 (started here when it is not running; state and files in
 # ${ALLATRO_DATA:-/tmp/allatro}).
-#   bash start.sh shell          the lesson shell, from 011_allatroShell/bin/Debug
+#   bash start.sh shell          the lesson shell, from allatro.Shell/bin/Debug
 #   bash start.sh pointread [BOOKFOLDER HOSTWINDOW HISTORYID HOSTTYPE]
 #                                the click-read reader, from PointRead/bin/Debug, on its sample book
 #                                (no arguments: the first 英语 book; e.g. B1001book 0 5 g2elpwan)
@@ -22,7 +22,7 @@ fi
 mkdir -p "$data/www/books"
 [ -f "$data/www/books/B1001.zip" ] || (cd "PointRead/resource/books/英语" && python3 -m zipfile -c "$data/www/books/B1001.zip" B1001)
 case "${1:-shell}" in
-  shell) cd 011_allatroShell/bin/Debug && exec mono allatro.Shell.exe ;;
+  shell) cd allatro.Shell/bin/Debug && exec mono allatro.Shell.exe ;;
   pointread)
     shift
     cd PointRead/bin/Debug

@@ -101,7 +101,7 @@ namespace Tests
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(header, press);
                 typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(header, press);
                 object own = typeof(IndexForm).GetField("_minMaxImgBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                Assert.False((bool)typeof(MinMaxImgBtn).GetField("isDragFrom", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(own));
+                Assert.False((bool)typeof(MinMaxImgBtn).GetField("isDragging", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(own));
             }
         }
 

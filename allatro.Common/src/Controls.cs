@@ -92,7 +92,7 @@ namespace allatro.Common
         private static List<Bitmap> _images;
 
         /// <summary>[0] normal, [1] hover, [2] selected.</summary>
-        public static void SetNavImge(List<Bitmap> images)
+        public static void SetNavImage(List<Bitmap> images)
         {
             _images = images;
         }

@@ -32,18 +32,18 @@ namespace allatro.Shell
         /// <summary>
         /// 学习记录为鼠标点击状态
         /// </summary>
-        public bool IsHistoyrClick
+        public bool IsHistoryClick
         {
-            get { return _isHistoyrClick; }
-            set { _isHistoyrClick = value; }
+            get { return _isHistoryClick; }
+            set { _isHistoryClick = value; }
         }
-        private bool _isHistoyrClick = false;
+        private bool _isHistoryClick = false;
         private string _currentChannelName = string.Empty;
         /// <summary>
         /// Static, so every instance shares one image set. Index 0 is the hover image, 1 the
         /// pressed image and 2 the normal image, so each list needs at least three bitmaps.
         /// </summary>
-        private static List<Bitmap> _btnLibarayImage = new List<Bitmap>();
+        private static List<Bitmap> _btnLibraryImage = new List<Bitmap>();
         private static List<Bitmap> _btnRecordImage = new List<Bitmap>();
         /// <summary>
         /// Stays empty until the library panel's first Paint, and is then reused by every direct
@@ -68,8 +68,8 @@ namespace allatro.Shell
                 InitializeComponent();
                 InitTab();
                 _theme = new ThemeEngine(this, themeName);
-                TabStyleByEvent.SetNavImge(_theme.GetTabImg());
-                SetbtnLibraryImge(_theme.GetBtnLibraryImg());
+                TabStyleByEvent.SetNavImage(_theme.GetTabImg());
+                SetbtnLibraryImage(_theme.GetBtnLibraryImg());
                 PrepareControls();
             }
             catch (Exception err)
@@ -82,16 +82,16 @@ namespace allatro.Shell
         /// 图书馆按钮
         /// </summary>
         /// <param name="btnImage"></param>
-        public static void SetbtnLibraryImge(List<Bitmap> btnImage)
+        public static void SetbtnLibraryImage(List<Bitmap> btnImage)
         {
-            _btnLibarayImage = btnImage;
+            _btnLibraryImage = btnImage;
         }
 
         /// <summary>
         /// 学习记录按钮
         /// </summary>
         /// <param name="btnImage"></param>
-        public static void SetbtnRecordImge(List<Bitmap> btnImage)
+        public static void SetbtnRecordImage(List<Bitmap> btnImage)
         {
             _btnRecordImage = btnImage;
         }
@@ -107,7 +107,7 @@ namespace allatro.Shell
                 // mouse leaving.
                 if (!IsLibraryClick)
                 {
-                    using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibarayImage[2], _boundLibrary);
+                    using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibraryImage[2], _boundLibrary);
                 }
             }
             catch (Exception err)
@@ -177,9 +177,9 @@ namespace allatro.Shell
         {
             // Draws directly, without waiting for Paint, and clears both pressed flags and the tab
             // control's button flag.
-            using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibarayImage[2], _boundLibrary);
+            using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibraryImage[2], _boundLibrary);
             IsLibraryClick = false;
-            IsHistoyrClick =false;
+            IsHistoryClick =false;
             FlatTabControl.setFlagByButton(false);
         }
 
@@ -252,9 +252,9 @@ namespace allatro.Shell
                 string channelName = "ChannelLibrary";
 
                 _theme.SetEventStyle(this, pnlLibrary, "Click");
-                using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibarayImage[1], _boundLibrary);
+                using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibraryImage[1], _boundLibrary);
                 IsLibraryClick = true;
-                IsHistoyrClick = false;
+                IsHistoryClick = false;
                 FlatTabControl.setFlagByButton(IsLibraryClick);
                 // A repeat click on the library raises SelectChanged; the first click raises
                 // ChannelClick.
@@ -295,10 +295,10 @@ namespace allatro.Shell
             // Redrawing from the flag keeps the pressed state after any invalidation.
             if (IsLibraryClick)
             {
-                g.DrawImage(_btnLibarayImage[1], _boundLibrary);
+                g.DrawImage(_btnLibraryImage[1], _boundLibrary);
             }
             else
-                g.DrawImage(_btnLibarayImage[2], _boundLibrary);
+                g.DrawImage(_btnLibraryImage[2], _boundLibrary);
 
         }
 
@@ -313,7 +313,7 @@ namespace allatro.Shell
             {
                 if (!IsLibraryClick)
                 {
-                    using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibarayImage[0], _boundLibrary);
+                    using (Graphics g = pnlLibrary.CreateGraphics()) g.DrawImage(_btnLibraryImage[0], _boundLibrary);
                 }
             }
             catch (Exception err)
@@ -337,7 +337,7 @@ namespace allatro.Shell
             // focus.
             if (!IsLibraryClick)
             {
-                if (tabControlNavigations.Focused || (!IsHistoyrClick))
+                if (tabControlNavigations.Focused || (!IsHistoryClick))
                 {
                     TabStyleByEvent._navigations_UnSelected(sender);
                 }
@@ -383,7 +383,7 @@ namespace allatro.Shell
         {
             if (!IsLibraryClick)
             {
-                if (tabControlNavigations.Focused || (!IsHistoyrClick))
+                if (tabControlNavigations.Focused || (!IsHistoryClick))
                 {
                     TabStyleByEvent._navigations_UnSelected(sender);
                 }
@@ -398,7 +398,7 @@ namespace allatro.Shell
         {
             if (!IsLibraryClick)
             {
-                if (tabControlNavigations.Focused || (!IsHistoyrClick))
+                if (tabControlNavigations.Focused || (!IsHistoryClick))
                 {
                     TabStyleByEvent._navigations_UnSelected(sender, e);
                 }

@@ -49,7 +49,7 @@ namespace allatro.Shell
                             process.WaitForExit();
                             // The restart runs on a separate thread that sleeps first, giving this
                             // process time to end.
-                            Thread t = new Thread(SartProductApp);
+                            Thread t = new Thread(StartProductApp);
                             t.Start(Application.ExecutablePath);
                         }
                         else if (version.Enforce)
@@ -86,7 +86,7 @@ namespace allatro.Shell
         /// <summary>
         /// Takes the executable path as an object so it can serve as a thread start parameter.
         /// </summary>
-        private static void SartProductApp(object obj)
+        private static void StartProductApp(object obj)
         {
             System.Threading.Thread.Sleep(1000);
             string productPath = obj.ToString();

@@ -92,11 +92,11 @@ namespace allatro.Shell
             // One gloss painter is shared by the background and progress painters, so changing it
             // affects both.
             GradientGlossPainter glossPainter = new GradientGlossPainter();
-            glossPainter.AlphaHigh = (byte)240;
-            glossPainter.AlphaLow = (byte)64;
+            glossPainter.AlphaHigh = 240;
+            glossPainter.AlphaLow = 64;
             glossPainter.Angle = 90F;
             glossPainter.Color = Color.White;
-            glossPainter.PercentageCovered = (byte)45;
+            glossPainter.PercentageCovered = 45;
             glossPainter.Style = GlossStyle.Horizontal;
             glossPainter.Successor = null;
             PlainBackgroundPainter backgroundPainter = new PlainBackgroundPainter();

@@ -45,7 +45,7 @@ namespace allatro.Shell
         private Panel _topLogoPanel;
         private System.ComponentModel.IContainer components = null;
         private RoundUserControl _rd = new RoundUserControl();
-        private bool isDragFrom = false;
+        private bool isDragging = false;
 
 
         public MinMaxImgBtn()
@@ -79,14 +79,14 @@ namespace allatro.Shell
 
         private void _topLogoPanel_MouseUp(object sender, MouseEventArgs e)
         {
-            isDragFrom = false;
+            isDragging = false;
         }
 
         private void _topLogoPanel_MouseMove(object sender, MouseEventArgs e)
         {
             // Dragging works only in the Normal state, so a maximized form cannot be moved. The
             // flag is set on mouse down and cleared on mouse up or once the move is handed on.
-            if (isDragFrom && ParentForm.WindowState == FormWindowState.Normal)
+            if (isDragging && ParentForm.WindowState == FormWindowState.Normal)
             {
                 ReleaseCapture();
                 // 0xF010 + 0x0002 gives 0xF012. Windows then moves the form as if its caption were
@@ -94,13 +94,13 @@ namespace allatro.Shell
                 // move loop can take it.
                 SendMessage(this.ParentForm.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
                 // The system move loop takes the mouse-up, so the drag ends here.
-                isDragFrom = false;
+                isDragging = false;
             }
         }
 
         private void _topLogoPanel_MouseDown(object sender, MouseEventArgs e)
         {
-            isDragFrom = true;
+            isDragging = true;
         }
 
 
@@ -118,12 +118,12 @@ namespace allatro.Shell
         {
             // Region is a fixed shape, so it must be rebuilt after every size change.
             this.ParentForm.Region = _rd.Round(this.ParentForm.Width, this.ParentForm.Height);
-            Pan_RoundConner(this.ParentForm.Controls.Find("ContentPanel", true)[0], "Panel");
+            Pan_RoundCorner(this.ParentForm.Controls.Find("ContentPanel", true)[0], "Panel");
         }
 
-        private void Pan_RoundConner(Control p_pannel, string controlTypeName)
+        private void Pan_RoundCorner(Control p_panel, string controlTypeName)
         {
-            foreach (Control panel in p_pannel.Controls)
+            foreach (Control panel in p_panel.Controls)
             {
                 // These named panels and everything inside them keep square corners.
                 if (panel.Name == "panel7" || panel.Name == "ChannelContent" || panel.Name == "pnlNavContainer" || panel.Name == "ShowNavContent")
@@ -137,7 +137,7 @@ namespace allatro.Shell
                     panel.Region = _rd.Round(panel.Width, panel.Height);
                     if (panel.HasChildren)
                     {
-                        Pan_RoundConner(panel, controlTypeName);
+                        Pan_RoundCorner(panel, controlTypeName);
                     }
                 }
             }

@@ -46,11 +46,11 @@ namespace allatro.Shell
             _topLogoPanel.MouseMove += new MouseEventHandler(_topLogoPanel_MouseMove);
             _topLogoPanel.MouseUp += new MouseEventHandler(_topLogoPanel_MouseUp);
         }
-        private bool isDragFrom;
+        private bool isDragging;
 
         protected void _topLogoPanel_MouseDown(object sender, MouseEventArgs e)
         {
-            isDragFrom = true;
+            isDragging = true;
         }
 
 
@@ -70,19 +70,19 @@ namespace allatro.Shell
 
         protected void _topLogoPanel_MouseUp(object sender, MouseEventArgs e)
         {
-            isDragFrom = false;
+            isDragging = false;
         }
 
         protected void _topLogoPanel_MouseMove(object sender, MouseEventArgs e)
         {
             // Moving is started only from the Normal state, and only after a mouse-down on the
             // header.
-            if (isDragFrom && (this.WindowState == FormWindowState.Normal))
+            if (isDragging && (this.WindowState == FormWindowState.Normal))
             {
                 ReleaseCapture();
                 SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
                 // The system move loop takes the mouse-up, so the drag ends here.
-                isDragFrom = false;
+                isDragging = false;
             }
 
         }
@@ -90,12 +90,12 @@ namespace allatro.Shell
         protected void DrawRoundRect()
         {
             this.Region = _rd.Round(this.Width, this.Height);
-            Pan_RoundConner(this.Controls.Find("ContentPanel", true)[0], "Panel");
+            Pan_RoundCorner(this.Controls.Find("ContentPanel", true)[0], "Panel");
         }
 
-        protected void Pan_RoundConner(Control p_pannel, string controlTypeName)
+        protected void Pan_RoundCorner(Control p_panel, string controlTypeName)
         {
-            foreach (Control control in p_pannel.Controls)
+            foreach (Control control in p_panel.Controls)
             {
                 // These named controls and their children keep square corners. Only controls whose
                 // type name is exactly "Panel" are rounded, and the method recurses only into
@@ -113,7 +113,7 @@ namespace allatro.Shell
                     if (control.HasChildren)
                     {
                         //递归使用当前函数  
-                        Pan_RoundConner(control, controlTypeName);
+                        Pan_RoundCorner(control, controlTypeName);
                     }
                 }
             }

@@ -435,14 +435,14 @@ namespace ISREngine
         /// </summary>
         private static int WaitForThreadStop(Thread thread, int timeout)
         {
-            int num = 0;
-            while ((num < timeout) && (thread.ThreadState != ThreadState.Stopped))
+            int elapsed = 0;
+            while ((elapsed < timeout) && (thread.ThreadState != ThreadState.Stopped))
             {
-                num += 100;
+                elapsed += 100;
                 Thread.Sleep(100);
             }
             thread = null;
-            if (num >= timeout)
+            if (elapsed >= timeout)
             {
                 return 1;
             }

@@ -36,14 +36,14 @@ namespace ISRService
         /// <summary>
         /// The default timeout is 60, passed to RecordFile on every Start.
         /// </summary>
-        private int _recordTimeount = 60;
+        private int _recordTimeout = 60;
 
         public string GrammarFile { get { return this._grammarFile; } set { this._grammarFile = value; } }
         /// <summary>
         /// This passes straight through to the engine. Nothing is stored in this class.
         /// </summary>
         public int BestResultCount { get { return this.ISREngine.BestResultCount; } set { this.ISREngine.BestResultCount = value; } }
-        public int RecordTimeOut { get { return this._recordTimeount; } set { this._recordTimeount = value; } }
+        public int RecordTimeOut { get { return this._recordTimeout; } set { this._recordTimeout = value; } }
 
         public ISRServiceImp()
         {
@@ -89,7 +89,7 @@ namespace ISRService
         {
             // Recording begins before the recognition session. If the session fails to begin,
             // recording is stopped again and the exception is rethrown.
-            this.Speech.RecordFile(RecordFile, this._recordTimeount);
+            this.Speech.RecordFile(RecordFile, this._recordTimeout);
             try
             {
                 this.ISREngine.ISRSessionBegin(_grammarFile);

@@ -36,7 +36,7 @@ namespace Speech
 		public const int CONST_BPS_08_BIT = 8;
 
 		/// <summary>
-		/// This matches the 3000 ms wait used in Dispose, which passes the number directly.
+		/// How long Dispose waits for an aborted worker to stop, in milliseconds.
 		/// </summary>
 		public const int ABORT_THREAD_TIMEOUT = 3000;
 

@@ -254,7 +254,7 @@ namespace Speech
 		private void RecordProcess(params object[] threadProcessArgs)
 		{
 			//计算录制时间
-			int recordMillionSecond = ((int)threadProcessArgs[0]) * Constants.MILLISECONDS_PER_SECOND;
+			int recordMilliseconds = ((int)threadProcessArgs[0]) * Constants.MILLISECONDS_PER_SECOND;
 
 			//计算测量器步长
 			int meterStep = ProgressInterval / Constants.METER_INTERVAL;
@@ -269,7 +269,7 @@ namespace Speech
 			{
 				// Elapsed time comes from TickCount deltas rather than the recorder, so the loop
 				// ends after the first check at or past the requested length.
-				while (recordTime < recordMillionSecond)
+				while (recordTime < recordMilliseconds)
 				{
 					for (int i = 0; i < meterStep; i++)
 					{
@@ -326,7 +326,7 @@ namespace Speech
 		private void SoundDeviceAutoTestProcess(params object[] threadProcessArgs)
 		{
 			//计算录制时间
-			int recordMillionSecond = ((int)threadProcessArgs[0]) * Constants.MILLISECONDS_PER_SECOND;
+			int recordMilliseconds = ((int)threadProcessArgs[0]) * Constants.MILLISECONDS_PER_SECOND;
 
 			//计算测量器步长
 			int meterStep = ProgressInterval / Constants.METER_INTERVAL;
@@ -339,7 +339,7 @@ namespace Speech
 			int currentScreenTickCount = System.Environment.TickCount;
 			try
 			{
-				while (recordTime < recordMillionSecond)
+				while (recordTime < recordMilliseconds)
 				{
 					for (int i = 0; i < meterStep; i++)
 					{
@@ -742,8 +742,7 @@ namespace Speech
 			{
 
 				_audioEditor.OpenFile(fileName);
-				int totalSecond = (int)Math.Truncate(_audioEditor.AudioLength);
-				return (int)totalSecond;
+				return (int)Math.Truncate(_audioEditor.AudioLength);
 			}
 			catch (Exception e)
 			{
@@ -883,9 +882,9 @@ namespace Speech
 				if (_processThread != null && _processThread.IsAlive)
 				{
 					_processThread.Abort();
-					// The timeout is matched to ABORT_THREAD_TIMEOUT, and the result is ignored,
-					// so disposal continues even if the thread has not yet stopped.
-					WaitForThreadStop(_processThread, 3000);
+					// The result is ignored, so disposal continues even if the thread has not yet
+					// stopped.
+					WaitForThreadStop(_processThread, Constants.ABORT_THREAD_TIMEOUT);
 				}
 
 				Stop();

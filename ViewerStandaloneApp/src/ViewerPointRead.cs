@@ -105,7 +105,7 @@ namespace ViewerStandaloneApp
         {
             string resUrl = _director.ConfigMan.GetStringByKey("pointReadResUri", "host") + resId + ".zip";
             string saveFile = Path.Combine(Application.StartupPath, string.Format("PointRead\\resdownload\\{0}.zip", resId));
-            string saveFolder = Path.Combine(Application.StartupPath, string.Format(@"PointRead\bin\resource\books\英语")); 
+            string saveFolder = Path.Combine(Application.StartupPath, @"PointRead\bin\resource\books\英语"); 
             CommandModel commandModel = new CommandModel()
             {
                 Target = _director.Shell.Name,

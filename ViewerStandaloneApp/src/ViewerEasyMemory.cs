@@ -32,10 +32,10 @@ namespace ViewerStandaloneApp
             _recordType = "WordStudy";
             InitHistoryModel(_recordType);
             _easyMemoryExe = _director.ConfigMan.GetStringByKey("viewEasyMemoryExe", "client");
-            StartWordStudy();
+            StartEasyMemory();
         }
 
-        private void StartWordStudy()
+        private void StartEasyMemory()
         {
             string extraStr = GetExtraStr();
             string arguments = string.Format("{0} {1} {2}", extraStr, Constants.ProductTitle, _easyMemoryPanel.Handle);
